@@ -1,0 +1,210 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// The host's part of the game: registers scene 2, loads it and runs frames of 1/30 s, taking one
+/// command a line. Prints every state change.
+/// </summary>
+public class GameHost
+{
+	private readonly TextWriter output;
+	private GameState.State lastState;
+
+	public GameHost(TextWriter output, string prefsPath, bool debug)
+	{
+		this.output = output;
+		Host.Reset();
+		Host.PrefsPath = prefsPath;
+		Application.platform = RuntimePlatform.Android;
+		GameController.isDebugMode = debug;
+		Host.RegisterScene(Scene2.index, Scene2.build);
+		Host.LoadScene(Scene2.index);
+		lastState = GameState.state;
+		output.WriteLine("state: " + lastState);
+	}
+
+	public void frames(int count)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			Host.Frame();
+			if (GameState.state != lastState)
+			{
+				lastState = GameState.state;
+				output.WriteLine("state: " + lastState);
+			}
+		}
+	}
+
+	/// <summary>Runs one command; false for an unknown one.</summary>
+	public bool run(string line)
+	{
+		string[] w = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0)
+		{
+			return true;
+		}
+		string arg = w.Length > 1 ? w[1].Trim() : "";
+		switch (w[0])
+		{
+			case "wait":
+				frames(int.Parse(arg));
+				return true;
+			case "press":
+				Host.PressKey(key(arg));
+				frames(1);
+				return true;
+			case "hold":
+				Host.HoldKey(key(arg));
+				return true;
+			case "release":
+				Host.ReleaseKey(key(arg));
+				return true;
+			case "touch":
+				string[] xy = arg.Split(' ');
+				Host.Touch(number(xy[0]), number(xy[1]));
+				return true;
+			case "untouch":
+				Host.Untouch();
+				return true;
+			case "tilt":
+				Host.Tilt(number(arg));
+				return true;
+			case "click":
+				click(arg);
+				frames(1);
+				return true;
+			case "gui":
+				Host.ClickGui(arg);
+				frames(1);
+				return true;
+			case "edit":
+				string[] texts = arg.Split(' ');
+				Host.EditGui(texts[0], texts.Length > 1 ? texts[1] : "");
+				frames(1);
+				return true;
+			case "focus":
+				Host.SetFocus(arg == "on");
+				frames(1);
+				return true;
+			case "seed":
+				UnityEngine.Random.InitState(int.Parse(arg));
+				return true;
+			case "show":
+				output.Write(show());
+				return true;
+		}
+		output.WriteLine("unknown command: " + line);
+		return false;
+	}
+
+	static KeyCode key(string name)
+	{
+		return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+	}
+
+	static float number(string text)
+	{
+		return float.Parse(text, CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>Clicks the active NGUI button of that name; a disabled one takes no click.</summary>
+	public void click(string name)
+	{
+		foreach (GameObject go in Host.SceneObjects())
+		{
+			if (go.name == name && go.activeInHierarchy)
+			{
+				UIButton bt = go.GetComponent<UIButton>();
+				if (bt != null && !bt.isEnabled)
+				{
+					output.WriteLine(name + " is disabled");
+					return;
+				}
+				UIEventListener listener = go.GetComponent<UIEventListener>();
+				if (listener != null && listener.onClick != null)
+				{
+					listener.onClick(go);
+				}
+				return;
+			}
+		}
+		output.WriteLine("no active button " + name);
+	}
+
+	/// <summary>The state, the active screens with their visible labels and sprites, the sounds
+	/// playing, score, distance, speed and gold.</summary>
+	public string show()
+	{
+		StringBuilder sb = new StringBuilder();
+		sb.AppendLine("state: " + GameState.state);
+		foreach (GameObject root in Host.SceneObjects())
+		{
+			if (root.name == "UIRoot" && root.transform.parent == null)
+			{
+				for (int i = 0; i < root.transform.childCount; i++)
+				{
+					GameObject screen = root.transform.GetChild(i).gameObject;
+					if (screen.activeInHierarchy)
+					{
+						StringBuilder line = new StringBuilder();
+						describe(screen.transform, line);
+						if (line.Length > 0)
+						{
+							sb.AppendLine(screen.name + ":" + line);
+						}
+					}
+				}
+			}
+		}
+		StringBuilder sounds = new StringBuilder();
+		foreach (GameObject go in Host.SceneObjects())
+		{
+			AudioSource source = go.GetComponent<AudioSource>();
+			if (source != null && source.isPlaying && !source.mute && source.clip != null)
+			{
+				sounds.Append(" " + source.clip.name.Replace("audio", ""));
+			}
+		}
+		sb.AppendLine("sounds:" + sounds);
+		Car car = CarController.instance != null ? CarController.instance.currentCar : null;
+		sb.AppendLine(string.Format(CultureInfo.InvariantCulture,
+			"score {0}  distance {1}  speed {2} ({3:0.0})  gold {4}  coins {5}  level {6}  lives {7}  x {8:0.0}",
+			(int)UIPlaying.score, (int)RoadController.distance, Mathf.RoundToInt(UIPlaying.showSpeedf),
+			CarController.carSpeed, GameData.goldAmounts, UIPlaying.countCoins, RoadController.countLevel,
+			car != null ? car.blood : 0, car != null ? car.transform.position.x : 0));
+		return sb.ToString();
+	}
+
+	static void describe(Transform t, StringBuilder line)
+	{
+		for (int i = 0; i < t.childCount; i++)
+		{
+			GameObject go = t.GetChild(i).gameObject;
+			if (!go.activeSelf || go.name == "caption")
+			{
+				continue;
+			}
+			UIButton bt = go.GetComponent<UIButton>();
+			UILabel label = go.GetComponent<UILabel>();
+			UISprite sprite = go.GetComponent<UISprite>();
+			if (bt != null)
+			{
+				line.Append(" [" + go.name + (bt.isEnabled ? "" : " disabled") + "]");
+			}
+			if (label != null && label.enabled && label.color.a > 0.01f && label.text != "")
+			{
+				line.Append(" " + go.name + "=\"" + label.text + "\"");
+			}
+			if (sprite != null && sprite.enabled)
+			{
+				line.Append(" " + go.name + "<" + sprite.spriteName + (sprite.fillAmount < 1f ? string.Format(CultureInfo.InvariantCulture, " {0:0.00}", sprite.fillAmount) : "") + ">");
+			}
+			describe(go.transform, line);
+		}
+	}
+}
