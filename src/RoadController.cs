@@ -5,6 +5,9 @@ using UnityEngine;
 /// </summary>
 public class RoadController : MonoBehaviour
 {
+	// The level rises every levelDistance of the run.
+	private const float levelDistance = 1000f;
+
 	public static RoadController instance;
 	public static float distance;
 	public static int countLevel = 1;
@@ -19,13 +22,56 @@ public class RoadController : MonoBehaviour
 		instance = this;
 	}
 
-	public void backToMenu() { }
+	void Update()
+	{
+		// Only a moving run counts distance: Play, and the tutorial's drive.
+		if(GameState.state == GameState.State.Play || GameState.state == GameState.State.Tutorial)
+		{
+			distance += CarController.carSpeed * MySmoothDeltaTime.deltaTime;
+		}
+
+		if(GameState.state == GameState.State.Play)
+		{
+			if(distance >= countLevel * levelDistance)
+			{
+				aiCtrl.aiCreator.changeDifficultByDistance();
+			}
+		}
+	}
+
+	private void reset()
+	{
+		distance = 0;
+		countLevel = 1;
+		isInTunnel = false;
+	}
+
+	public void backToMenu()
+	{
+		reset();
+	}
+
 	public void gameOver() { }
 	public void pause() { }
-	public void play() { }
+
+	public void play()
+	{
+		reset();
+	}
+
 	public void resume() { }
-	public void retry() { }
-	public void onPrepareEnter() { }
+
+	public void retry()
+	{
+		reset();
+	}
+
+	public void onPrepareEnter()
+	{
+		// The run after the tutorial starts from zero, as UIPlaying's score does.
+		distance = 0;
+	}
+
 	public void onPrepareExit() { }
 	public void onPlayEnter() { }
 	public void onPlayExit() { }
