@@ -24,7 +24,7 @@ public class GameHost
 		Host.RegisterScene(Scene2.index, Scene2.build);
 		Host.LoadScene(Scene2.index);
 		lastState = GameState.state;
-		output.WriteLine("state: " + lastState);
+		frames(1);
 	}
 
 	public void frames(int count)
@@ -185,7 +185,9 @@ public class GameHost
 		for (int i = 0; i < t.childCount; i++)
 		{
 			GameObject go = t.GetChild(i).gameObject;
-			if (!go.activeSelf || go.name == "caption")
+			TweenPosition slide = go.GetComponent<TweenPosition>();
+			// A caption is its button's; a banner shows only while it slides.
+			if (!go.activeSelf || go.name == "caption" || (slide != null && !slide.enabled))
 			{
 				continue;
 			}

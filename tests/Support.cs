@@ -33,7 +33,6 @@ public static class Game
 		{
 			GameData.setFirstInGameToFalse();
 		}
-		host.frames(1);
 		return host;
 	}
 
