@@ -124,6 +124,12 @@ public class Fog : MonoBehaviour
 		timeFlag = timeToLive;
 
 		setState(State_Showing);
+		if(GameData.isFirstShowFog)
+		{
+			driveFogHint = (GameObject)Instantiate(GameData.isRightHand ? driveFogHintTemplate : driveFogHintTemplate_LeftHand);
+			driveFogHint.transform.parent = GameController.instance.PageParent;
+			driveFogHint.GetComponent<Animation>().Play("UseDriveFogHint_Show");
+		}
 	}
 
 	public void showHint(bool show)

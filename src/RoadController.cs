@@ -7,6 +7,12 @@ public class RoadController : MonoBehaviour
 {
 	// The level rises every levelDistance of the run.
 	private const float levelDistance = 1000f;
+	// Road blocks and speed strips come one at a time, exStartZ ahead, every exMinGap to exMaxGap.
+	private const float exStartZ = 100f;
+	private const float exMinGap = 200f;
+	private const float exMaxGap = 500f;
+	private const float fogMinGap = 800f;
+	private const float fogMaxGap = 1600f;
 
 	public static RoadController instance;
 	public static float distance;
@@ -16,6 +22,17 @@ public class RoadController : MonoBehaviour
 	public GameController gameCtrl;
 	public AiController aiCtrl;
 	public Fog fog;
+	// The plain road, the tunnel and the bridge, shown in turn, each for its roadLengths.
+	public Road[] roads;
+	public GameObject[] tunnelDoors;
+	// The road block and the speed strips.
+	public RoadEx[] roadExs;
+
+	private float[] roadLengths = { 1000f, 300f, 500f };
+	private int roadIndex;
+	private float nextRoadDistance;
+	private float nextExDistance;
+	private float nextFogDistance;
 
 	void Awake()
 	{
@@ -36,7 +53,52 @@ public class RoadController : MonoBehaviour
 			{
 				aiCtrl.aiCreator.changeDifficultByDistance();
 			}
+
+			if(distance >= nextRoadDistance)
+			{
+				switchRoad();
+			}
+
+			if(distance >= nextExDistance && RoadEx.currentRoadEx == null)
+			{
+				RoadEx ex = roadExs[Random.Range(0, roadExs.Length)];
+				if(ex.roadex_Type != RoadEx.RoadEx_Type.RoadBlock || aiCtrl.isCanCreateBlock())
+				{
+					ex.show(new Vector3(0, 0, exStartZ));
+					nextExDistance = distance + Random.Range(exMinGap, exMaxGap);
+				}
+			}
+
+			if(distance >= nextFogDistance)
+			{
+				if(!fog.gameObject.activeSelf)
+				{
+					fog.show();
+				}
+				nextFogDistance = distance + Random.Range(fogMinGap, fogMaxGap);
+			}
 		}
+	}
+
+	private void switchRoad()
+	{
+		Road last = roads[roadIndex];
+		Vector3 startPos = last.getLastAndNextPartPos();
+		last.hide();
+
+		roadIndex = (roadIndex + 1) % roads.Length;
+		isInTunnel = roads[roadIndex] is Tunnel;
+		if(isInTunnel)
+		{
+			((Tunnel)roads[roadIndex]).show(startPos, tunnelDoors[Random.Range(0, tunnelDoors.Length)]);
+			aiCtrl.onTunnelEnter();
+		}
+		else
+		{
+			roads[roadIndex].show(startPos);
+		}
+		aiCtrl.onSwitchRoad();
+		nextRoadDistance = distance + roadLengths[roadIndex];
 	}
 
 	private void reset()
@@ -44,6 +106,23 @@ public class RoadController : MonoBehaviour
 		distance = 0;
 		countLevel = 1;
 		isInTunnel = false;
+
+		for(int i = 1; i < roads.Length; i++)
+		{
+			roads[i].gameObject.SetActive(false);
+		}
+		roadIndex = 0;
+		roads[0].show(Vector3.zero);
+		nextRoadDistance = roadLengths[0];
+
+		for(int i = 0; i < roadExs.Length; i++)
+		{
+			roadExs[i].hide();
+		}
+		nextExDistance = Random.Range(exMinGap, exMaxGap);
+
+		fog.forceHide();
+		nextFogDistance = Random.Range(fogMinGap, fogMaxGap);
 	}
 
 	public void backToMenu()
