@@ -52,8 +52,35 @@ public class AudioController
 	}
 
 	// The options screen switches music and sound effects through these.
-	public static void turnOnMusic() { }
-	public static void turnOffMusic() { }
-	public static void turnOnEffect() { }
-	public static void turnOffEffect() { }
+	public static void turnOnMusic()
+	{
+		if (audios != null)
+		{
+			audios.turnOnMusic();
+		}
+	}
+
+	public static void turnOffMusic()
+	{
+		if (audios != null)
+		{
+			audios.turnOffMusic();
+		}
+	}
+
+	public static void turnOnEffect()
+	{
+		if (audios != null)
+		{
+			audios.turnOnEffect();
+		}
+	}
+
+	public static void turnOffEffect()
+	{
+		if (audios != null)
+		{
+			audios.turnOffEffect();
+		}
+	}
 }

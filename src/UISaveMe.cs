@@ -152,6 +152,7 @@ public class UISaveMe : UIBase
 				isGameOver = false;
 				GameController.instance.gameProp.buyProp (GameProp.Type.Life, 1);
 				GameData.saveGoldAmounts (GameData.goldAmounts - UIStore.itmesPrice [(int)(UIStore.Flag.buyLife)]);
+				StatisticsSystem.onUseGold (UIStore.itmesPrice [(int)(UIStore.Flag.buyLife)]);
 				GameController.instance.gameProp.useProp (GameProp.Type.Life);
 				hide ();
 			} else {
