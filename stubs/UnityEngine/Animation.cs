@@ -110,7 +110,7 @@ namespace UnityEngine
 			if (playing != null && enabledField)
 			{
 				left -= Time.deltaTime;
-				if (left <= 0)
+				if (left <= Engine.Tolerance)
 				{
 					playing = null;
 				}
@@ -215,7 +215,7 @@ namespace UnityEngine
 			if (state != Default && enabledField)
 			{
 				left -= Time.deltaTime;
-				if (left <= 0)
+				if (left <= Engine.Tolerance)
 				{
 					state = Default;
 				}

@@ -66,11 +66,11 @@ namespace UnityEngine
 				return;
 			}
 			time += Host.FrameTime;
-			if (time >= clip.length)
+			if (time >= clip.length - Engine.Tolerance)
 			{
 				if (loop && clip.length > 0)
 				{
-					time %= clip.length;
+					time = System.Math.Max(0, time - clip.length);
 				}
 				else
 				{

@@ -17,6 +17,8 @@ namespace UnityEngine
 		// Above 0 while a scene is built or a clone is made: Awake waits until it is complete.
 		internal static int deferring;
 		internal static int pendingLevel = -1;
+		// Clips end within this of their length, so that float steps don't add a frame.
+		internal const float Tolerance = 1e-4f;
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
 		const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
