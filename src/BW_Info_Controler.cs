@@ -14,6 +14,7 @@ public class BW_Info_Controler : MonoBehaviour
 	void Awake()
 	{
 		infos = new BW_Infomations[INFOS_MAX_NUMBER];
+		infosTail = 0;
 		name = INFO_CONTROLER_NAME;
 	}	
 	
