@@ -40,9 +40,18 @@ public class GameHost
 		}
 	}
 
-	/// <summary>Runs one command; false for an unknown one.</summary>
+	/// <summary>Runs commands, one a line; false for an unknown one.</summary>
 	public bool run(string line)
 	{
+		if (line.Contains('\n'))
+		{
+			bool known = true;
+			foreach (string one in line.Split('\n'))
+			{
+				known &= run(one);
+			}
+			return known;
+		}
 		string[] w = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0)
 		{

@@ -36,15 +36,12 @@ public static class Game
 		return host;
 	}
 
-	/// <summary>Runs commands, one a line.</summary>
+	/// <summary>Runs commands, one a line; an unknown one fails the test.</summary>
 	public static void run(this GameHost host, string commands)
 	{
-		foreach (string line in commands.Split('\n'))
+		if (!host.run(commands))
 		{
-			if (!host.run(line))
-			{
-				throw new ArgumentException("unknown command: " + line);
-			}
+			throw new ArgumentException("unknown command in: " + commands);
 		}
 	}
 
