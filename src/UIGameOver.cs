@@ -122,6 +122,7 @@ public class UIGameOver : UIBase
         numDistance.text = ((int)RoadController.distance).ToString();
         numCoins.text = UIPlaying.countCoins.ToString();
         if (uiCtrl.uiPlaying.isNewBest) {
+            newBestObject.SetActive(true);
             newBestObject.GetComponent<Animation>().Play();
         }
         else {
