@@ -16,6 +16,17 @@ public class ScreenTests
 		return host;
 	}
 
+	/// <summary>Drives the run until the last life is lost.</summary>
+	static void toGameOver(GameHost host)
+	{
+		for (int i = 0; i < 200 && GameState.state != GameState.State.Over; i++)
+		{
+			host.run("wait 30");
+		}
+		host.run("release W");
+		Assert.Equal(GameState.State.Over, GameState.state);
+	}
+
 	[Fact]
 	public void BuyingAnItemTakesThePriceOnlyWhenTheGoldIsEnough()
 	{
@@ -51,6 +62,37 @@ public class ScreenTests
 		Assert.Equal(1, GameData.selectedCar);
 		host.run("click btBack\nclick btPlay\nwait 5");
 		Assert.Same(CarController.instance.cars[1], CarController.instance.currentCar);
+		host.run("hold W");
+		toGameOver(host);
+		host.run("click btMainMenu\nwait 1\nclick btScores");
+		Assert.Equal("Blue Bird", Game.find("uiScores").GetComponent<UIScores>().names[0].text);
+	}
+
+	[Fact]
+	public void StoreAfterGameOverOffersPlayWhichStartsARun()
+	{
+		GameHost host = Game.start();
+		host.run("click btPlay\nhold W");
+		toGameOver(host);
+		host.run("click btStore\nwait 1");
+		Assert.NotNull(Game.find("uiStore"));
+		Assert.Null(Game.find("uiMainMenu"));
+		host.run("click btPlay\nwait 1");
+		Assert.Null(Game.find("uiStore"));
+		Assert.Equal(GameState.State.Prepare, GameState.state);
+	}
+
+	[Fact]
+	public void TheNewBestBadgeShowsAgainAfterARunWithoutOne()
+	{
+		GameHost host = Game.start();
+		host.run("seed 3\nclick btPlay");
+		toGameOver(host);
+		Assert.Null(Game.find("newBestObject"));
+		host.run("click btRetry\nhold W");
+		toGameOver(host);
+		Assert.True(UIController.instance.uiPlaying.isNewBest);
+		Assert.NotNull(Game.find("newBestObject"));
 	}
 
 	[Theory]
@@ -97,6 +139,26 @@ public class ScreenTests
 		Assert.Equal("12100", text("coinsNum"));
 		Game.start(fresh: false);
 		Assert.Equal(12100, GameData.goldAmounts);
+	}
+
+	[Fact]
+	public void MoreCoinsFromSaveMeGoesBackToTheBuyWindowAndAPaymentUpdatesIt()
+	{
+		GameHost host = Game.start();
+		host.run("click btPlay\nhold W");
+		toGameOver(host);
+		host.run("click btSaveMe\nclick btBuy\nclick btYes\nclick btCoins3");
+		Assert.True(UIMoreCoins.isFreeze);
+		host.run("press Escape");
+		Assert.NotNull(Game.find("uiMoreCoins"));
+		host.run("click btMoreCoinsBack");
+		Assert.Null(Game.find("uiMoreCoins"));
+		Assert.NotNull(Game.find("windowBuyObject"));
+		Assert.False(UIMoreCoins.isFreeze);
+		int gold = GameData.goldAmounts;
+		PlatformListener.Instance.OnPayment("coins3");
+		Assert.Equal(gold + 30000, GameData.goldAmounts);
+		Assert.Equal("You have " + (gold + 30000) + " coin(s)", text("buyWindowDescribe"));
 	}
 
 	[Fact]
