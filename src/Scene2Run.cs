@@ -66,5 +66,8 @@ public partial class Scene2
 		uiCtrl.uiPause = pause;
 		pause.uiCtrl = uiCtrl;
 		label("title", go.transform, "Paused");
+		pause.btResume = button("btResume", go.transform, "Resume");
+		pause.btRetry = button("btRetry", go.transform, "Retry");
+		pause.btMainMenu = button("btMainMenu", go.transform, "Main menu");
 	}
 }

@@ -1,0 +1,308 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Issue 5: the run - driving, traffic, crash, game over, save me, pause, tutorial.</summary>
+public class RunTests
+{
+	static Car car { get { return CarController.instance.currentCar; } }
+
+	static string text(string name)
+	{
+		return Game.find(name).GetComponent<UILabel>().text;
+	}
+
+	/// <summary>A run at its base speed, the random traffic taken off the road.</summary>
+	static GameHost drive(bool fresh = true)
+	{
+		GameHost host = Game.start(fresh);
+		host.run("seed 5\nclick btPlay\nwait 240");
+		Assert.Equal(GameState.State.Play, GameState.state);
+		foreach (Ai ai in AiController.instance.createdAis.ToArray())
+		{
+			ai.destory();
+		}
+		return host;
+	}
+
+	static Ai spawn(int lane, float z, Ai.SteeringType steering = Ai.SteeringType.Null)
+	{
+		Ai ai = ((GameObject)Object.Instantiate(AiController.instance.templateAis[0])).GetComponent<Ai>();
+		ai.transform.parent = AiController.instance.transform;
+		ai.transform.position = new Vector3(Lane.convertToXpos(lane), 0, z);
+		ai.laneType = lane;
+		ai.aiSpeed = 35;
+		ai.steeringType = steering;
+		ai.reset();
+		AiController.instance.addAi(ai);
+		return ai;
+	}
+
+	static RoadEx roadEx(string name)
+	{
+		return Game.find("RoadController").GetComponentsInChildren<RoadEx>(true).First(e => e.gameObject.name == name);
+	}
+
+	/// <summary>Crashes with the last life: the game over screen.</summary>
+	static void crashOut(GameHost host)
+	{
+		car.blood = 1;
+		spawn(Lane.inLane(car.transform.position.x), 1);
+		host.run("wait 40");
+		Assert.Equal(GameState.State.Over, GameState.state);
+	}
+
+	[Fact]
+	public void RunCountsDownDrivesScoresAndShiftsUp()
+	{
+		GameHost host = Game.start();
+		host.run("seed 5\nclick btPlay\nwait 2");
+		Assert.Equal(GameState.State.Prepare, GameState.state);
+		Assert.Contains("uiReadyGo:", host.show());
+		host.run("wait 240");
+		Assert.Equal(GameState.State.Play, GameState.state);
+		Assert.Equal(car.currentBaseSpeed, CarController.carSpeed);
+		Assert.Equal("60", text("numSpeed"));
+		string clock = text("MomentNum");
+		host.run("hold W\nwait 60\nrelease W");
+		Assert.Equal(car.currentTopSpeed, CarController.carSpeed);
+		Assert.Equal("110", text("numSpeed"));
+		Assert.Equal("x5", Game.find("multiplierNum").GetComponent<UISprite>().spriteName);
+		host.run("hold Q\nwait 60\nrelease Q");
+		Assert.Equal(car.minSpeed, CarController.carSpeed);
+		host.run("hold S\nwait 30\nrelease S");
+		Assert.Equal(2, Lane.inLane(car.transform.position.x));
+		Assert.True(UIPlaying.score > 0);
+		Assert.NotEqual(clock, text("MomentNum"));
+		host.run("wait 700");
+		Assert.Equal("1", text("distanceHintNum"));
+		Assert.Equal(2, RoadController.countLevel);
+		Assert.Equal(car.getBaseSpeed(2), CarController.carSpeed);
+		Assert.Equal("80", text("numSpeed"));
+	}
+
+	[Fact]
+	public void TrafficChangesLanesIsPassedOnceAndThreeAbreastAreBrokenUp()
+	{
+		GameHost host = drive();
+		host.run("wait 80");
+		Assert.Contains(AiController.instance.createdAis, ai => ai.transform.position.z > 30);
+		foreach (Ai ai in AiController.instance.createdAis.ToArray())
+		{
+			ai.destory();
+		}
+		Ai steering = spawn(1, 35, Ai.SteeringType.Right);
+		host.run("wait 60");
+		Assert.Equal(2, steering.laneType);
+		host.run("wait 60");
+		Assert.True(steering.transform.position.z < 0);
+		Assert.Single(Host.SceneObjects(), go => go.name == "PassCarBonus_Right(Clone)" && go.activeInHierarchy);
+		Assert.Contains("PassCar", host.show());
+
+		Ai[] abreast = { spawn(0, 40), spawn(1, 45), spawn(2, 42) };
+		host.run("wait 2");
+		Ai slowed = Assert.Single(abreast, ai => ai.hasForceSlow);
+		Assert.True(slowed.aiSpeed < 35);
+	}
+
+	[Fact]
+	public void CrashCostsALifeRecoversAndWarnsAtTheEdges()
+	{
+		GameHost host = drive();
+		Ai hit = spawn(1, 3);
+		host.run("wait 1");
+		Assert.Equal(GameState.State.Crash, GameState.state);
+		Assert.Equal(2, car.blood);
+		string shown = host.show();
+		Assert.Contains("life3<02.game palying_Right_life2>", shown);
+		Assert.Contains("CarImpact", shown);
+		host.run("wait 100");
+		Assert.Equal(GameState.State.Play, GameState.state);
+		Assert.False(hit.gameObject.activeSelf);
+		Assert.Equal(car.currentBaseSpeed, CarController.carSpeed);
+		host.run("hold A\nwait 45\nrelease A\nwait 1");
+		Assert.NotNull(Game.find("leftWarning"));
+		Assert.NotNull(Game.find("warningObject"));
+		Assert.Null(Game.find("rightWarning"));
+	}
+
+	[Fact]
+	public void HiddenCarPassesThroughTrafficUntilTheItemRunsOut()
+	{
+		GameHost host = drive();
+		GameProp.instance.buyProp(GameProp.Type.Hide, 1);
+		GameProp.instance.useProp(GameProp.Type.Hide);
+		spawn(1, 3);
+		host.run("wait 10");
+		Assert.Equal(GameState.State.Play, GameState.state);
+		host.run("wait 300");
+		spawn(1, 3);
+		host.run("wait 1");
+		Assert.Equal(GameState.State.Crash, GameState.state);
+	}
+
+	[Fact]
+	public void RoadBlockCrashesTheCarInItsClosedLaneAndTheCarLeavesIt()
+	{
+		GameHost host = drive();
+		RoadEx block = roadEx("roadBlock");
+		block.show(new Vector3(0, 0, -5));
+		host.run((block.laneType == 0 ? "hold A" : "hold S") + "\nwait 20\nrelease A\nrelease S");
+		Assert.Equal(GameState.State.Crash, GameState.state);
+		Assert.Equal(2, car.blood);
+		host.run("wait 80");
+		Assert.Equal(GameState.State.Play, GameState.state);
+		Assert.NotEqual(block.laneType, Lane.inLane(car.transform.position.x));
+	}
+
+	[Theory]
+	[InlineData("accelerateRoad", "W", "OnAccelerateRoad")]
+	[InlineData("decelerateRoad", "", "OnDecelerateRoad")]
+	public void SpeedStripsSpeedUpOrSlowTheCar(string name, string key, string sound)
+	{
+		GameHost host = drive();
+		bool accelerate = key != "";
+		if (accelerate)
+		{
+			host.run("hold W\nwait 60");
+		}
+		float before = CarController.carSpeed;
+		RoadEx strip = roadEx(name);
+		strip.show(new Vector3(0, 0, -5));
+		car.transform.position = new Vector3(Lane.convertToXpos(strip.laneType), 0, 0);
+		host.run("wait 10");
+		Assert.Equal(accelerate, CarController.carSpeed > before);
+		Assert.Equal(accelerate, Game.find("doubleGUI").GetComponent<UISprite>().enabled);
+		Assert.Contains(sound, host.show());
+		host.run("wait 60");
+		Assert.DoesNotContain(sound, host.show());
+		Assert.False(Game.find("doubleGUI").GetComponent<UISprite>().enabled);
+	}
+
+	[Theory]
+	[InlineData("btRetry")]
+	[InlineData("btMainMenu")]
+	[InlineData("btStore")]
+	public void GameOverShowsTheResultsAndLeads(string button)
+	{
+		GameHost host = drive();
+		crashOut(host);
+		string shown = host.show();
+		Assert.Contains("numScore=\"" + (int)UIPlaying.score + "\"", shown);
+		Assert.Contains("numBestScore=\"" + (int)UIPlaying.score + "\"", shown);
+		Assert.Contains("numDistance=\"" + (int)RoadController.distance + "\"", shown);
+		Assert.Contains("numCanBuyItemsCount=\"0\"", shown);
+		Assert.Contains("[btSaveMe]", shown);
+		Assert.DoesNotContain("newBestText", shown);
+		Assert.NotNull(Game.find("fire0"));
+		host.run("click " + button + "\nwait 1");
+		if (button == "btRetry")
+		{
+			Assert.Equal(GameState.State.Prepare, GameState.state);
+			Assert.Equal(3, car.blood);
+			Assert.Equal(0, (int)RoadController.distance);
+			Assert.Null(Game.find("fire0"));
+			host.run("wait 300");
+			crashOut(host);
+			Assert.Contains("newBestText", host.show());
+		}
+		else
+		{
+			Assert.NotNull(Game.find(button == "btStore" ? "uiStore" : "uiMainMenu"));
+			Assert.Null(Game.find("uiGameOver"));
+		}
+	}
+
+	[Theory]
+	[InlineData(1, 0, "btYeah")]
+	[InlineData(0, 600, "btBuy")]
+	public void SaveMeRevivesAndTheRunKeepsOneScore(int items, int gold, string button)
+	{
+		GameHost host = Game.start();
+		GameProp.instance.buyProp(GameProp.Type.Life, items);
+		GameData.saveGoldAmounts(gold);
+		host.run("seed 5\nclick btPlay\nwait 240");
+		crashOut(host);
+		host.run("click btSaveMe\nclick " + button + "\nwait 1");
+		Assert.Equal(GameState.State.Recover, GameState.state);
+		Assert.Equal(3, car.blood);
+		Assert.Null(Game.find("fire0"));
+		Assert.Equal(0, GameProp.instance.getPropAmounts(GameProp.Type.Life));
+		Assert.Equal(gold - (1 - items) * 500, GameData.goldAmounts);
+		host.run("wait 100");
+		Assert.Equal(GameState.State.Play, GameState.state);
+		crashOut(host);
+		Assert.DoesNotContain("[btSaveMe]", host.show());
+		Assert.Equal(new[] { (int)UIPlaying.score }, GameData.scores.Where(s => s > 0));
+	}
+
+	[Theory]
+	[InlineData("btExit_Buy", 0)]
+	[InlineData("btBuy", 1)]
+	public void SaveMeWithoutTheCoins(string button, int hint)
+	{
+		GameHost host = drive();
+		crashOut(host);
+		host.run("click btSaveMe\nclick " + button);
+		Assert.Equal(hint == 1, Game.find("dialogHintBuy") != null);
+		Assert.Equal(hint == 1, Game.find("uiSaveMe") != null);
+		Assert.Equal(GameState.State.Over, GameState.state);
+	}
+
+	[Theory]
+	[InlineData("click btPause", "click btResume")]
+	[InlineData("press Escape", "press Escape")]
+	[InlineData("focus off", "focus on\nclick btResume")]
+	public void PauseFreezesTheRunAndResumes(string pause, string resume)
+	{
+		GameHost host = drive();
+		Ai ai = spawn(0, 40);
+		host.run(pause);
+		Assert.Equal(GameState.State.Pause, GameState.state);
+		Assert.NotNull(Game.find("uiPause"));
+		float distance = RoadController.distance, z = ai.transform.position.z;
+		host.run("wait 30");
+		Assert.Equal(distance, RoadController.distance);
+		Assert.Equal(z, ai.transform.position.z);
+		host.run(resume + "\nwait 5");
+		Assert.Equal(GameState.State.Play, GameState.state);
+		Assert.Null(Game.find("uiPause"));
+		Assert.True(RoadController.distance > distance);
+	}
+
+	[Theory]
+	[InlineData("btRetry", GameState.State.Prepare)]
+	[InlineData("btMainMenu", GameState.State.UI)]
+	public void PauseScreenRetriesOrLeaves(string button, GameState.State state)
+	{
+		GameHost host = drive();
+		host.run("click btPause\nclick " + button + "\nwait 1");
+		Assert.Equal(state, GameState.state);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Null(Game.find("uiPause"));
+		Assert.Equal(0, (int)RoadController.distance);
+	}
+
+	[Fact]
+	public void TutorialTeachesTheControlsOnTheFirstRunOnly()
+	{
+		GameHost host = Game.start(tutorial: true);
+		host.run("click btPlay\nwait 30");
+		Assert.Equal(GameState.State.Tutorial, GameState.state);
+		Assert.Contains("tutorial_1_steer=", host.show());
+		host.run("hold A\nwait 10\nrelease A\nwait 200");
+		Assert.Contains("tutorial_5_brake=", host.show());
+		host.run("hold Q\nwait 60\nrelease Q");
+		Assert.Contains("tutorial_6_acc=", host.show());
+		host.run("hold W\nwait 60\nrelease W\nwait 10");
+		Assert.Equal(GameState.State.Prepare, GameState.state);
+		Assert.Equal(0f, car.transform.position.x);
+		host.run("wait 100");
+		Assert.Equal(GameState.State.Play, GameState.state);
+
+		host = Game.start(fresh: false);
+		host.run("click btPlay\nwait 1");
+		Assert.Equal(GameState.State.Prepare, GameState.state);
+		Assert.DoesNotContain("tutorial", host.show());
+	}
+}
