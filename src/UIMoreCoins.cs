@@ -52,6 +52,11 @@ public class UIMoreCoins : UIBase
 	public void onHide()
 	{
 		gameObject.SetActive(false);
+	}
+
+	void OnDisable()
+	{
+		// However the window closes (its Back, its screen hidden), a purchase no longer waits.
 		isFreeze = false;
 	}
 
