@@ -24,7 +24,7 @@ public class DebugTests
 		float min = AiCreator.minCreateDistance;
 		try
 		{
-			Game.run(Game.start(debug: true), "gui False\ngui Scale\nedit 1 0.5\ngui minS\nedit 30 45");
+			Game.start(debug: true).run("gui False\ngui Scale\nedit 1 0.5\ngui minS\nedit 30 45");
 			Assert.Equal(0.5f, Time.timeScale);
 			Assert.Equal(45f, AiCreator.minCreateDistance);
 		}
@@ -47,7 +47,7 @@ public class DebugTests
 	public void readoutsFollowTheGame()
 	{
 		GameHost host = Game.start(debug: true);
-		Game.run(host, "click btPlay\nwait 60\nhold W\nwait 30");
+		host.run("click btPlay\nwait 150");
 		BW_Info_Controler.display("hello");
 		Assert.Equal("BW_Info_Printer\nhello\n", get<GUIText>("BW_Info_Printer").text);
 		GUIText fps = get<GUIText>("FPS");
@@ -71,12 +71,12 @@ public class DebugTests
 		}
 		BW_Info_Controler.display("other printer", "x");
 		Assert.Equal("BW_Info_Printer\n" + string.Join("", Enumerable.Range(5, 15).Select(i => "l" + i + "\n")), text.text);
-		Game.run(host, "gui P");
+		host.run("gui P");
 		BW_Info_Controler.display("BW_Info_Printer", "paused");
 		Assert.EndsWith("l19\n", text.text);
-		Game.run(host, "gui P\ngui C");
+		host.run("gui P\ngui C");
 		Assert.Equal("BW_Info_Printer\n", text.text);
-		Game.run(host, "gui H");
+		host.run("gui H");
 		Assert.False(text.enabled);
 	}
 
@@ -86,9 +86,9 @@ public class DebugTests
 		GameHost host = Game.start(debug: true);
 		Transform list = Game.find("UIList").transform;
 		float top = list.position.y;
-		Game.run(host, "touch 400 300\nwait 1\ntouch 400 204\nwait 1");
+		host.run("touch 400 300\nwait 1\ntouch 400 204\nwait 1");
 		Assert.Equal(top - 0.2f, list.position.y, 4);
-		Game.run(host, "untouch\nwait 10");
+		host.run("untouch\nwait 10");
 		Assert.Equal(top, list.position.y, 4);
 	}
 
@@ -98,14 +98,14 @@ public class DebugTests
 		GameHost host = Game.start(debug: true);
 		Transform list = Game.find("UIList").transform;
 		float top = list.position.y;
-		Game.run(host, "touch 400 100\nwait 1\ntouch 400 160\nwait 1\nuntouch\nwait 1");
+		host.run("touch 400 100\nwait 1\ntouch 400 160\nwait 1\nuntouch\nwait 1");
 		float released = list.position.y;
-		Game.run(host, "wait 30");
+		host.run("wait 30");
 		float stopped = list.position.y;
-		Game.run(host, "wait 5");
+		host.run("wait 5");
 		Assert.True(stopped > released);
 		Assert.Equal(stopped, list.position.y);
-		Game.run(host, "touch 400 100\nwait 1\ntouch 400 250\nwait 1\nuntouch\nwait 30");
+		host.run("touch 400 100\nwait 1\ntouch 400 250\nwait 1\nuntouch\nwait 30");
 		Assert.Equal(top + 220 / 480f, list.position.y, 4);
 	}
 
