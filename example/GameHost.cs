@@ -180,6 +180,28 @@ public class GameHost
 			}
 		}
 		sb.AppendLine("sounds:" + sounds);
+		foreach (GameObject go in Host.SceneObjects())
+		{
+			GUIText text = go.GetComponent<GUIText>();
+			SpeedPointerRotate pointer = go.GetComponent<SpeedPointerRotate>();
+			UIList list = go.GetComponent<UIList>();
+			if (!go.activeInHierarchy)
+			{
+				continue;
+			}
+			if (text != null && text.enabled)
+			{
+				sb.AppendLine(go.name + ": " + text.text.Replace("\n", " | "));
+			}
+			if (pointer != null)
+			{
+				sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0}: angle {1:0.0}", go.name, pointer.rotAngle));
+			}
+			if (list != null)
+			{
+				sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0}: y {1:0.000}", go.name, go.transform.position.y));
+			}
+		}
 		Car car = CarController.instance != null ? CarController.instance.currentCar : null;
 		sb.AppendLine(string.Format(CultureInfo.InvariantCulture,
 			"score {0}  distance {1}  speed {2} ({3:0.0})  gold {4}  coins {5}  level {6}  lives {7}  x {8:0.0}",

@@ -274,7 +274,6 @@ public partial class Scene2
 		p.distanceHintObject = make("distanceHintObject", t);
 		animator(p.distanceHintObject, "Distance_Hint", 2f);
 		p.distanceHintNum = label("distanceHintNum", p.distanceHintObject.transform, "");
-		label("distanceHintUnit", p.distanceHintObject.transform, "km");
 
 		p.doubleGUI = sprite("doubleGUI", t);
 		p.leftWarning = warning("leftWarning", t);
