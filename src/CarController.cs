@@ -32,6 +32,7 @@ public class CarController : MonoBehaviour
 	private float stateTimeLeft;
 	private bool isOnAccelerateRoad;
 	private bool isOnDecelerateRoad;
+	private bool isBlockCrash;
 
 	void Awake()
 	{
@@ -129,10 +130,10 @@ public class CarController : MonoBehaviour
 		moveX(currentCar.transform.position.x + Mathf.Clamp(steer, -1, 1) * steerSpeed * dt);
 	}
 
-	/// <summary>The car stays on the road, edges at x = +-9.9.</summary>
+	/// <summary>The car stays on the road, edges at x = +-9.9, with the margin of UIPlaying's edge warnings.</summary>
 	private void moveX(float x)
 	{
-		float edge = Lane.roadWidth * 0.5f - currentCar.CarBoxColliderWidth * 0.5f;
+		float edge = Lane.roadWidth * 0.5f - (0.5f + currentCar.CarBoxColliderWidth * 0.5f);
 		Vector3 pos = currentCar.transform.position;
 		currentCar.transform.position = new Vector3(Mathf.Clamp(x, -edge, edge), pos.y, pos.z);
 	}
@@ -148,7 +149,7 @@ public class CarController : MonoBehaviour
 	/// <summary>A car that crashed into a road block moves out of the closed lane to the middle one.</summary>
 	private void leaveRoadBlock(float dt)
 	{
-		if (isInRoadBlock())
+		if (isBlockCrash)
 		{
 			moveX(Mathf.MoveTowards(currentCar.transform.position.x, Lane.convertToXpos(1), steerSpeed * dt));
 		}
@@ -160,7 +161,8 @@ public class CarController : MonoBehaviour
 	/// </summary>
 	private void checkCrash()
 	{
-		bool isCrash = isInRoadBlock();
+		isBlockCrash = isInRoadBlock();
+		bool isCrash = isBlockCrash;
 		if (!GameProp.instance.isPropUsing(GameProp.Type.Hide))
 		{
 			Vector3 pos = currentCar.transform.position;

@@ -7,7 +7,8 @@ public partial class Scene2
 {
 	static AiController buildAi(GameController gameCtrl)
 	{
-		AiController aiCtrl = add<AiController>("AiController", null);
+		// Under the UI root, as the pass-car bonuses it shows are widgets.
+		AiController aiCtrl = add<AiController>("AiController", gameCtrl.PageParent);
 		aiCtrl.gameCtrl = gameCtrl;
 		aiCtrl.aiStorage = add<AiStorage>("aiStorage", null);
 		Ai.AiType[] types = { Ai.AiType.Small, Ai.AiType.Middle, Ai.AiType.Big, Ai.AiType.Small, Ai.AiType.Middle, Ai.AiType.Big };

@@ -97,7 +97,9 @@ public class RunTests
 		host.run("wait 60");
 		Assert.True(steering.transform.position.z < 0);
 		Assert.Single(Host.SceneObjects(), go => go.name == "PassCarBonus_Right(Clone)" && go.activeInHierarchy);
-		Assert.Contains("PassCar", host.show());
+		string shown = host.show();
+		Assert.Contains("AiController: text=\"Pass +\"", shown);
+		Assert.Contains("PassCar", shown);
 
 		Ai[] abreast = { spawn(0, 40), spawn(1, 45), spawn(2, 42) };
 		host.run("wait 2");
@@ -152,7 +154,7 @@ public class RunTests
 		Assert.Equal(2, car.blood);
 		host.run("wait 80");
 		Assert.Equal(GameState.State.Play, GameState.state);
-		Assert.NotEqual(block.laneType, Lane.inLane(car.transform.position.x));
+		Assert.Equal(1, Lane.inLane(car.transform.position.x));
 	}
 
 	[Theory]
