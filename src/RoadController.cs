@@ -119,6 +119,9 @@ public class RoadController : MonoBehaviour
 		{
 			roadExs[i].hide();
 		}
+		// A block shown when the scene was left kept its lane closed in AiCreator's statics.
+		AiCreator.limitLane = -1;
+		AiCreator.isTwoLanes = false;
 		nextExDistance = Random.Range(exMinGap, exMaxGap);
 
 		fog.forceHide();
