@@ -204,10 +204,11 @@ public class GameHost
 		}
 		Car car = CarController.instance != null ? CarController.instance.currentCar : null;
 		sb.AppendLine(string.Format(CultureInfo.InvariantCulture,
-			"score {0}  distance {1}  speed {2} ({3:0.0})  gold {4}  coins {5}  level {6}  lives {7}  x {8:0.0}",
+			"score {0}  distance {1}  speed {2} ({3:0.0})  gold {4}  coins {5}  level {6}  lives {7}  x {8:0.0}  traffic {9}",
 			(int)UIPlaying.score, (int)RoadController.distance, Mathf.RoundToInt(UIPlaying.showSpeedf),
 			CarController.carSpeed, GameData.goldAmounts, UIPlaying.countCoins, RoadController.countLevel,
-			car != null ? car.blood : 0, car != null ? car.transform.position.x : 0));
+			car != null ? car.blood : 0, car != null ? car.transform.position.x : 0,
+			AiController.instance != null ? AiController.instance.createdAis.Count : 0));
 		return sb.ToString();
 	}
 
