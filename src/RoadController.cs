@@ -11,8 +11,9 @@ public class RoadController : MonoBehaviour
 	private const float exStartZ = 100f;
 	private const float exMinGap = 200f;
 	private const float exMaxGap = 500f;
-	private const float fogMinGap = 800f;
-	private const float fogMaxGap = 1600f;
+	// Fog comes every fogMinGap to fogMaxGap; it lasts about 19 s.
+	private const float fogMinGap = 2500f;
+	private const float fogMaxGap = 4500f;
 
 	public static RoadController instance;
 	public static float distance;
@@ -32,6 +33,7 @@ public class RoadController : MonoBehaviour
 	private int roadIndex;
 	private float nextRoadDistance;
 	private float nextExDistance;
+	private RoadEx nextEx;
 	private float nextFogDistance;
 
 	void Awake()
@@ -59,14 +61,13 @@ public class RoadController : MonoBehaviour
 				switchRoad();
 			}
 
-			if(distance >= nextExDistance && RoadEx.currentRoadEx == null)
+			// A block waits until the traffic leaves room for it.
+			if(distance >= nextExDistance && RoadEx.currentRoadEx == null
+				&& (nextEx.roadex_Type != RoadEx.RoadEx_Type.RoadBlock || aiCtrl.isCanCreateBlock()))
 			{
-				RoadEx ex = roadExs[Random.Range(0, roadExs.Length)];
-				if(ex.roadex_Type != RoadEx.RoadEx_Type.RoadBlock || aiCtrl.isCanCreateBlock())
-				{
-					ex.show(new Vector3(0, 0, exStartZ));
-					nextExDistance = distance + Random.Range(exMinGap, exMaxGap);
-				}
+				nextEx.show(new Vector3(0, 0, exStartZ));
+				nextEx = roadExs[Random.Range(0, roadExs.Length)];
+				nextExDistance = distance + Random.Range(exMinGap, exMaxGap);
 			}
 
 			if(distance >= nextFogDistance)
@@ -122,6 +123,7 @@ public class RoadController : MonoBehaviour
 		// A block shown when the scene was left kept its lane closed in AiCreator's statics.
 		AiCreator.limitLane = -1;
 		AiCreator.isTwoLanes = false;
+		nextEx = roadExs[Random.Range(0, roadExs.Length)];
 		nextExDistance = Random.Range(exMinGap, exMaxGap);
 
 		fog.forceHide();

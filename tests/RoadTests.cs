@@ -22,7 +22,7 @@ public class RoadTests
 		return host;
 	}
 
-	/// <summary>Runs frames until done() holds; hidden keeps the Hide item in use against traffic.</summary>
+	/// <summary>Runs frames until done() holds; hidden keeps a Hide item in use against traffic.</summary>
 	static bool until(GameHost host, Func<bool> done, int frames = 3000, bool hidden = true)
 	{
 		for (int i = 0; i < frames; i++)
@@ -31,9 +31,10 @@ public class RoadTests
 			{
 				return true;
 			}
-			if (hidden && GameState.state == GameState.State.Play && !GameProp.instance.isPropUsing(GameProp.Type.Hide))
+			// Renewed before it runs out, so no frame is left open to a crash.
+			if (hidden && GameProp.instance.remainTime(GameProp.Type.Hide) < 0.1f)
 			{
-				host.click("btHide");
+				GameProp.instance.useProp(GameProp.Type.Hide);
 			}
 			host.frames(1);
 		}
@@ -133,10 +134,10 @@ public class RoadTests
 	[InlineData(false, "driveFogHintTemplate_LeftHand(Clone)")]
 	public void DriveFogSpendsAnItemAndFadesTheFogAndTheFirstFogHint(bool rightHand, string hint)
 	{
-		GameHost host = startRun(10, 1, rightHand);
+		GameHost host = startRun(20, 1, rightHand);
 		Fog fog = road.fog;
 		Assert.True(until(host, () => fog.gameObject.activeSelf));
-		host.frames(30);
+		until(host, () => false, 30);
 		Assert.NotNull(Game.find(hint));
 		Assert.Contains("numDriveFogCount=\"1\"", host.show());
 		Game.run(host, "click btDriveFog");
@@ -205,7 +206,7 @@ public class RoadTests
 	[InlineData("btMainMenu")]
 	public void NewRunStartsOnThePlainRoadWithNoBlockFogOrDistance(string leave)
 	{
-		GameHost host = startRun(hide: 20);
+		GameHost host = startRun(hide: 30);
 		Assert.True(until(host, () => RoadController.countLevel > 1 && road.fog.gameObject.activeSelf && RoadEx.currentRoadEx is RoadBlock, 9000));
 		Game.run(host, "click btPause");
 		float distance = RoadController.distance;
