@@ -41,6 +41,12 @@ public class RoadTests
 		return done();
 	}
 
+	/// <summary>A block is shown (currentRoadEx may still hold one of a scene left, destroyed).</summary>
+	static bool isBlock()
+	{
+		return RoadEx.currentRoadEx != null && RoadEx.currentRoadEx.roadex_Type == RoadEx.RoadEx_Type.RoadBlock;
+	}
+
 	/// <summary>Steers (A left, S right) to the middle of the lane.</summary>
 	static void steerTo(GameHost host, int lane)
 	{
@@ -78,7 +84,7 @@ public class RoadTests
 	public void RoadBlockClosesALaneThatTrafficAvoidsAndHittingItCostsALife()
 	{
 		GameHost host = startRun(hide: 10);
-		Assert.True(until(host, () => RoadEx.currentRoadEx is RoadBlock, 9000));
+		Assert.True(until(host, () => isBlock(), 9000));
 		RoadEx block = RoadEx.currentRoadEx;
 		Assert.Equal(block.laneType, AiCreator.limitLane);
 		int lives = car.blood;
@@ -151,10 +157,24 @@ public class RoadTests
 	}
 
 	[Fact]
+	public void FogThatPassesWithNoItemUsedLeavesTheHintForTheNextFog()
+	{
+		GameHost host = startRun(hide: 30);
+		Fog fog = road.fog;
+		Assert.True(until(host, () => fog.gameObject.activeSelf, 9000));
+		until(host, () => false, 30);
+		Assert.NotNull(Game.find("driveFogHintTemplate(Clone)"));
+		Assert.True(until(host, () => !fog.gameObject.activeSelf, 900));
+		host.frames(1);
+		Assert.Null(Game.find("driveFogHintTemplate(Clone)"));
+		Assert.True(GameData.isFirstShowFog);
+	}
+
+	[Fact]
 	public void HideLetsTheCarPassThroughTrafficWhileItLastsAndItsBarFills()
 	{
 		GameHost host = startRun(hide: 1);
-		Assert.True(until(host, () => ais.Count > 0, 600, false));
+		Assert.True(until(host, () => GameState.state == GameState.State.Play && ais.Exists(ai => ai.transform.position.z > 20f), 900, false));
 		Game.run(host, "click btHide");
 		Assert.Contains("numHideCount=\"0\"", host.show());
 		Assert.Contains("[btHide disabled]", host.show());
@@ -207,7 +227,7 @@ public class RoadTests
 	public void NewRunStartsOnThePlainRoadWithNoBlockFogOrDistance(string leave)
 	{
 		GameHost host = startRun(hide: 30);
-		Assert.True(until(host, () => RoadController.countLevel > 1 && road.fog.gameObject.activeSelf && RoadEx.currentRoadEx is RoadBlock, 9000));
+		Assert.True(until(host, () => RoadController.countLevel > 1 && road.fog.gameObject.activeSelf && isBlock(), 9000));
 		Game.run(host, "click btPause");
 		float distance = RoadController.distance;
 		Game.run(host, "wait 30");
