@@ -202,6 +202,18 @@ public class GameHost
 				sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0}: y {1:0.000}", go.name, go.transform.position.y));
 			}
 		}
+		RoadController road = RoadController.instance;
+		if (road != null)
+		{
+			sb.Append("road:");
+			foreach (Road section in road.roads)
+			{
+				sb.Append(section.gameObject.activeSelf ? " " + section.name : "");
+			}
+			sb.Append(RoadController.isInTunnel ? " (in tunnel)" : "");
+			sb.Append(RoadEx.currentRoadEx != null ? " " + RoadEx.currentRoadEx.roadex_Type + " lane " + RoadEx.currentRoadEx.laneType : "");
+			sb.AppendLine(road.fog.gameObject.activeSelf ? " fog" : "");
+		}
 		Car car = CarController.instance != null ? CarController.instance.currentCar : null;
 		sb.AppendLine(string.Format(CultureInfo.InvariantCulture,
 			"score {0}  distance {1}  speed {2} ({3:0.0})  gold {4}  coins {5}  level {6}  lives {7}  x {8:0.0}  traffic {9}",

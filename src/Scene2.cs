@@ -17,7 +17,6 @@ public partial class Scene2
 		gameCtrl = add<GameController>("GameController", null);
 		add<GameProp>("GameProp", null);
 		buildAudios();
-		add<SkyboxController>("SkyboxController", null);
 
 		GameObject uiRoot = new GameObject("UIRoot");
 		gameCtrl.PageParent = uiRoot.transform;

@@ -65,7 +65,7 @@ public partial class Scene2
 		fog.gameObject.SetActive(false);
 		roadCtrl.fog = fog;
 
-		SkyboxController sky = (SkyboxController)Object.FindObjectOfType(typeof(SkyboxController));
+		SkyboxController sky = add<SkyboxController>("SkyboxController", null);
 		sky.gameObject.AddComponent<Renderer>();
 		sky.daySky = new Texture2D(1, 1);
 		sky.daySky.name = "daySky";
