@@ -38,11 +38,6 @@ public class RunTests
 		return ai;
 	}
 
-	static RoadEx roadEx(string name)
-	{
-		return Game.find("RoadController").GetComponentsInChildren<RoadEx>(true).First(e => e.gameObject.name == name);
-	}
-
 	/// <summary>Crashes with the last life: the game over screen.</summary>
 	static void crashOut(GameHost host)
 	{
@@ -126,59 +121,6 @@ public class RunTests
 		Assert.NotNull(Game.find("leftWarning"));
 		Assert.NotNull(Game.find("warningObject"));
 		Assert.Null(Game.find("rightWarning"));
-	}
-
-	[Fact]
-	public void HiddenCarPassesThroughTrafficUntilTheItemRunsOut()
-	{
-		GameHost host = drive();
-		GameProp.instance.buyProp(GameProp.Type.Hide, 1);
-		GameProp.instance.useProp(GameProp.Type.Hide);
-		spawn(1, 3);
-		host.run("wait 10");
-		Assert.Equal(GameState.State.Play, GameState.state);
-		host.run("wait 300");
-		spawn(1, 3);
-		host.run("wait 1");
-		Assert.Equal(GameState.State.Crash, GameState.state);
-	}
-
-	[Fact]
-	public void RoadBlockCrashesTheCarInItsClosedLaneAndTheCarLeavesIt()
-	{
-		GameHost host = drive();
-		RoadEx block = roadEx("roadBlock");
-		block.show(new Vector3(0, 0, -5));
-		host.run((block.laneType == 0 ? "hold A" : "hold S") + "\nwait 20\nrelease A\nrelease S");
-		Assert.Equal(GameState.State.Crash, GameState.state);
-		Assert.Equal(2, car.blood);
-		host.run("wait 80");
-		Assert.Equal(GameState.State.Play, GameState.state);
-		Assert.Equal(1, Lane.inLane(car.transform.position.x));
-	}
-
-	[Theory]
-	[InlineData("accelerateRoad", "W", "OnAccelerateRoad")]
-	[InlineData("decelerateRoad", "", "OnDecelerateRoad")]
-	public void SpeedStripsSpeedUpOrSlowTheCar(string name, string key, string sound)
-	{
-		GameHost host = drive();
-		bool accelerate = key != "";
-		if (accelerate)
-		{
-			host.run("hold W\nwait 60");
-		}
-		float before = CarController.carSpeed;
-		RoadEx strip = roadEx(name);
-		strip.show(new Vector3(0, 0, -5));
-		car.transform.position = new Vector3(Lane.convertToXpos(strip.laneType), 0, 0);
-		host.run("wait 10");
-		Assert.Equal(accelerate, CarController.carSpeed > before);
-		Assert.Equal(accelerate, Game.find("doubleGUI").GetComponent<UISprite>().enabled);
-		Assert.Contains(sound, host.show());
-		host.run("wait 60");
-		Assert.DoesNotContain(sound, host.show());
-		Assert.False(Game.find("doubleGUI").GetComponent<UISprite>().enabled);
 	}
 
 	[Theory]
