@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
@@ -145,29 +144,24 @@ public class GameHost
 		output.WriteLine("no active button " + name);
 	}
 
-	/// <summary>The state, the active screens with their visible labels and sprites, the sounds
-	/// playing, score, distance, speed and gold.</summary>
+	/// <summary>The state, the active screens with their visible labels, sprites and buttons, the
+	/// sounds playing, the debug readouts, the road, and the run's figures.</summary>
 	public string show()
 	{
 		StringBuilder sb = new StringBuilder();
 		sb.AppendLine("state: " + GameState.state);
-		foreach (GameObject root in Host.SceneObjects())
+		Transform root = GameController.instance.PageParent;
+		for (int i = 0; i < root.childCount; i++)
 		{
-			if (root.name == "UIRoot" && root.transform.parent == null)
+			GameObject screen = root.GetChild(i).gameObject;
+			StringBuilder line = new StringBuilder();
+			if (screen.activeSelf)
 			{
-				for (int i = 0; i < root.transform.childCount; i++)
-				{
-					GameObject screen = root.transform.GetChild(i).gameObject;
-					if (screen.activeInHierarchy)
-					{
-						StringBuilder line = new StringBuilder();
-						describe(screen.transform, line);
-						if (line.Length > 0)
-						{
-							sb.AppendLine(screen.name + ":" + line);
-						}
-					}
-				}
+				describe(screen.transform, line);
+			}
+			if (line.Length > 0)
+			{
+				sb.AppendLine(screen.name + ":" + line);
 			}
 		}
 		StringBuilder sounds = new StringBuilder();
@@ -202,25 +196,20 @@ public class GameHost
 				sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0}: y {1:0.000}", go.name, go.transform.position.y));
 			}
 		}
-		RoadController road = RoadController.instance;
-		if (road != null)
+		sb.Append("road:");
+		foreach (Road section in RoadController.instance.roads)
 		{
-			sb.Append("road:");
-			foreach (Road section in road.roads)
-			{
-				sb.Append(section.gameObject.activeSelf ? " " + section.name : "");
-			}
-			sb.Append(RoadController.isInTunnel ? " (in tunnel)" : "");
-			sb.Append(RoadEx.currentRoadEx != null ? " " + RoadEx.currentRoadEx.roadex_Type + " lane " + RoadEx.currentRoadEx.laneType : "");
-			sb.AppendLine(road.fog.gameObject.activeSelf ? " fog" : "");
+			sb.Append(section.gameObject.activeSelf ? " " + section.name : "");
 		}
-		Car car = CarController.instance != null ? CarController.instance.currentCar : null;
+		sb.Append(RoadController.isInTunnel ? " (in tunnel)" : "");
+		sb.Append(RoadEx.currentRoadEx != null ? " " + RoadEx.currentRoadEx.roadex_Type + " lane " + RoadEx.currentRoadEx.laneType : "");
+		sb.AppendLine(RoadController.instance.fog.gameObject.activeSelf ? " fog" : "");
+		Car car = CarController.instance.currentCar;
 		sb.AppendLine(string.Format(CultureInfo.InvariantCulture,
 			"score {0}  distance {1}  speed {2} ({3:0.0})  gold {4}  coins {5}  level {6}  lives {7}  x {8:0.0}  traffic {9}",
 			(int)UIPlaying.score, (int)RoadController.distance, Mathf.RoundToInt(UIPlaying.showSpeedf),
 			CarController.carSpeed, GameData.goldAmounts, UIPlaying.countCoins, RoadController.countLevel,
-			car != null ? car.blood : 0, car != null ? car.transform.position.x : 0,
-			AiController.instance != null ? AiController.instance.createdAis.Count : 0));
+			car.blood, car.transform.position.x, AiController.instance.createdAis.Count));
 		return sb.ToString();
 	}
 

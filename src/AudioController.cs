@@ -13,74 +13,47 @@ public class AudioController
 
 	public static void playSound(AudioName name)
 	{
-		if (audios != null)
-		{
-			audios.playSound(name);
-		}
+		audios.playSound(name);
 	}
 
 	public static void stopSound(AudioName name)
 	{
-		if (audios != null)
-		{
-			audios.stopSound(name);
-		}
+		audios.stopSound(name);
 	}
 
 	public static void stopAllSounds()
 	{
-		if (audios != null)
-		{
-			audios.stopAllSounds();
-		}
+		audios.stopAllSounds();
 	}
 
 	public static void pauseSounds()
 	{
-		if (audios != null)
-		{
-			audios.pauseSounds();
-		}
+		audios.pauseSounds();
 	}
 
 	public static void resumeSounds()
 	{
-		if (audios != null)
-		{
-			audios.resumeSounds();
-		}
+		audios.resumeSounds();
 	}
 
 	// The options screen switches music and sound effects through these.
 	public static void turnOnMusic()
 	{
-		if (audios != null)
-		{
-			audios.turnOnMusic();
-		}
+		audios.turnOnMusic();
 	}
 
 	public static void turnOffMusic()
 	{
-		if (audios != null)
-		{
-			audios.turnOffMusic();
-		}
+		audios.turnOffMusic();
 	}
 
 	public static void turnOnEffect()
 	{
-		if (audios != null)
-		{
-			audios.turnOnEffect();
-		}
+		audios.turnOnEffect();
 	}
 
 	public static void turnOffEffect()
 	{
-		if (audios != null)
-		{
-			audios.turnOffEffect();
-		}
+		audios.turnOffEffect();
 	}
 }

@@ -34,11 +34,11 @@ public partial class Scene2
 		buildHints(uiCtrl, uiRoot.transform);
 		gameCtrl.tutorialPrefab = buildTutorial("tutorialPrefab");
 		gameCtrl.tutorialPrefab_LeftHand = buildTutorial("tutorialPrefab_LeftHand");
-		buildDebug(uiRoot.transform);
+		buildDebug();
 	}
 
 	// ---------------------------------------------------------------- helpers
-	public static GameObject make(string name, Transform parent)
+	static GameObject make(string name, Transform parent)
 	{
 		GameObject go = new GameObject(name);
 		if (parent != null)
@@ -48,19 +48,19 @@ public partial class Scene2
 		return go;
 	}
 
-	public static T add<T>(string name, Transform parent) where T : Component
+	static T add<T>(string name, Transform parent) where T : Component
 	{
 		return make(name, parent).AddComponent<T>();
 	}
 
-	public static UILabel label(string name, Transform parent, string text)
+	static UILabel label(string name, Transform parent, string text)
 	{
 		UILabel l = add<UILabel>(name, parent);
 		l.text = text;
 		return l;
 	}
 
-	public static UISprite sprite(string name, Transform parent)
+	static UISprite sprite(string name, Transform parent)
 	{
 		UISprite s = add<UISprite>(name, parent);
 		s.spriteName = name;
@@ -68,7 +68,7 @@ public partial class Scene2
 	}
 
 	/// <summary>An NGUI button: a UIButton with its caption as a label.</summary>
-	public static GameObject button(string name, Transform parent, string caption)
+	static GameObject button(string name, Transform parent, string caption)
 	{
 		GameObject go = make(name, parent);
 		go.AddComponent<UIButton>();
@@ -76,7 +76,7 @@ public partial class Scene2
 		return go;
 	}
 
-	public static GameObject screen<T>(string name, Transform parent, out T ui) where T : Component
+	static GameObject screen<T>(string name, Transform parent, out T ui) where T : Component
 	{
 		GameObject go = make(name, parent);
 		ui = go.AddComponent<T>();
@@ -84,14 +84,14 @@ public partial class Scene2
 		return go;
 	}
 
-	public static Animator animator(GameObject go, string state, float length)
+	static Animator animator(GameObject go, string state, float length)
 	{
 		Animator ani = go.AddComponent<Animator>();
 		ani.AddState(state, length);
 		return ani;
 	}
 
-	public static Animation animation(GameObject go, string clip, float length)
+	static Animation animation(GameObject go, string clip, float length)
 	{
 		Animation ani = go.GetComponent<Animation>();
 		if (ani == null)
@@ -107,7 +107,7 @@ public partial class Scene2
 		return ani;
 	}
 
-	public static string[] names(string prefix, int count)
+	static string[] names(string prefix, int count)
 	{
 		string[] list = new string[count];
 		for (int i = 0; i < count; i++)
@@ -259,11 +259,7 @@ public partial class Scene2
 		animator(p.multiplierNum.gameObject, "MultiplierNum", 0.5f);
 		p.multiplierProgressBar = sprite("multiplierProgressBar", t);
 		p.multiplierProgressBarFrame = sprite("multiplierProgressBarFrame", t);
-		p.texturesMultiplierNum = names("x", 5);
-		for (int i = 0; i < 5; i++)
-		{
-			p.texturesMultiplierNum[i] = "x" + (i + 1);
-		}
+		p.texturesMultiplierNum = new string[] { "x1", "x2", "x3", "x4", "x5" };
 		p.texturesMultiplierProgressBar = names("multiplierBar", 5);
 		p.texturesMultiplierProgressBarFrame = names("multiplierFrame", 5);
 

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public partial class Scene2
 {
-	static void buildDebug(Transform root)
+	static void buildDebug()
 	{
 		if (!GameController.isDebugMode)
 		{

@@ -49,7 +49,6 @@ public partial class Scene2
 			car.CameraCarIn.AddComponent<Camera>();
 			carCtrl.cars[i] = car;
 		}
-		carCtrl.currentCar = carCtrl.cars[0];
 		carCtrl.blow = add<Blow>("blow", carCtrl.transform);
 		for (int i = 0; i < 3; i++)
 		{

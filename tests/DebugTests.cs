@@ -19,7 +19,7 @@ public class DebugTests
 	}
 
 	[Fact]
-	public void panelSliderFieldSetsTheValue()
+	public void PanelSliderFieldSetsTheValue()
 	{
 		float min = AiCreator.minCreateDistance;
 		try
@@ -35,7 +35,7 @@ public class DebugTests
 	}
 
 	[Fact]
-	public void normalModeHoldsNoDebugObject()
+	public void NormalModeHoldsNoDebugObject()
 	{
 		Game.start();
 		string[] debug = { "BW_GUI_Controler", "BW_Info_Controler", "BW_Info_Printer", "BW_Info_Camera", "BW_Info_Screen_Path",
@@ -44,7 +44,7 @@ public class DebugTests
 	}
 
 	[Fact]
-	public void readoutsFollowTheGame()
+	public void ReadoutsFollowTheGame()
 	{
 		GameHost host = Game.start(debug: true);
 		host.run("click btPlay\nwait 150");
@@ -59,7 +59,7 @@ public class DebugTests
 	}
 
 	[Fact]
-	public void printerKeepsItsLast15LinesAndTakesItsButtons()
+	public void PrinterKeepsItsLast15LinesAndTakesItsButtons()
 	{
 		GameHost host = Game.start(debug: true);
 		Application.LoadLevel(Scene2.index);
@@ -81,7 +81,7 @@ public class DebugTests
 	}
 
 	[Fact]
-	public void listFollowsADragAndReturnsFromPastItsTop()
+	public void ListFollowsADragAndReturnsFromPastItsTop()
 	{
 		GameHost host = Game.start(debug: true);
 		Transform list = Game.find("UIList").transform;
@@ -93,7 +93,7 @@ public class DebugTests
 	}
 
 	[Fact]
-	public void releasedListCoastsThenStopsOrBouncesOffItsBottom()
+	public void ReleasedListCoastsThenStopsOrBouncesOffItsBottom()
 	{
 		GameHost host = Game.start(debug: true);
 		Transform list = Game.find("UIList").transform;
@@ -110,7 +110,7 @@ public class DebugTests
 	}
 
 	[Fact]
-	public void atlasToolWritesAPngOfThePackedSize()
+	public void AtlasToolWritesAPngOfThePackedSize()
 	{
 		string file = Application.dataPath + "/SavedScreen.png";
 		File.Delete(file);
@@ -135,7 +135,7 @@ public class DebugTests
 	[InlineData(0)]
 	[InlineData(1)]
 	[InlineData(2)]
-	public void aiMapDealsWorkableIndexesOutsideTheLimitedLane(int limit)
+	public void AiMapDealsWorkableIndexesOutsideTheLimitedLane(int limit)
 	{
 		AiMap.limitLane = limit;
 		try
@@ -163,7 +163,7 @@ public class DebugTests
 	[InlineData(1, Ai.SteeringType.Left, 0, 2, false)]
 	[InlineData(2, Ai.SteeringType.Left, -1, 1, false)]
 	[InlineData(1, Ai.SteeringType.Right, -1, 0, true)]
-	public void aiMapSteersOnlyIntoAFreeLane(int lane, Ai.SteeringType steer, int limit, int other, bool can)
+	public void AiMapSteersOnlyIntoAFreeLane(int lane, Ai.SteeringType steer, int limit, int other, bool can)
 	{
 		AiMap map = new AiMap();
 		map.isIndexsCanWork(new[] { new Pair(0, lane), new Pair(0, other) });
@@ -183,7 +183,7 @@ public class DebugTests
 	}
 
 	[Fact]
-	public void timeQueenHolds63AndDropsTheOldestWhenFull()
+	public void TimeQueenHolds63AndDropsTheOldestWhenFull()
 	{
 		Road.TimeQueen queue = new Road.TimeQueen();
 		for (int i = 1; i <= 63; i++)
@@ -203,7 +203,7 @@ public class DebugTests
 	[InlineData(false, 700, 470, 300, 740, 470, 0, 20, 740, 450)]
 	[InlineData(true, 100, 400, 300, 100, 420, 20, 40, 140, 420)]
 	[InlineData(true, 780, 0, 300, 780, 20, 20, 260, 740, 20)]
-	public void sliderLaysItselfOutInsideTheScreen(bool vertical, float x, float y, float length, float sx, float sy, float sw, float sh, float ox, float oy)
+	public void SliderLaysItselfOutInsideTheScreen(bool vertical, float x, float y, float length, float sx, float sy, float sw, float sh, float ox, float oy)
 	{
 		BW_Slider slider = new BW_Slider();
 		slider.init(x, y, vertical, length, 10, "t");
@@ -213,7 +213,7 @@ public class DebugTests
 	}
 
 	[Fact]
-	public void progressBarFillsFromItsTextureByPercent()
+	public void ProgressBarFillsFromItsTextureByPercent()
 	{
 		Game.start(debug: true);
 		CT_Progress_bar bar = get<CT_Progress_bar>("CT_Progress_bar");

@@ -19,7 +19,7 @@ public class SystemsTests
 
 	// Job 1
 	[Fact]
-	public void savedDataSurvivesARestart()
+	public void SavedDataSurvivesARestart()
 	{
 		Game.start();
 		Assert.Equal(new[] { false, true, true, true, true, true, true }, GameData.carLocks);
@@ -57,7 +57,7 @@ public class SystemsTests
 
 	// Job 2
 	[Fact]
-	public void aRunKeepsOneScoreEntryWithItsCarAndTheListNamesTheCars()
+	public void ARunKeepsOneScoreEntryWithItsCarAndTheListNamesTheCars()
 	{
 		GameHost host = Game.start();
 		GameData.insertScore(300);
@@ -75,7 +75,7 @@ public class SystemsTests
 	}
 
 	[Fact]
-	public void insertScoreKeepsTheTenBestHighestFirst()
+	public void InsertScoreKeepsTheTenBestHighestFirst()
 	{
 		Game.start();
 		int[] runs = { 50, 700, 0, 300, 900, 120, 300, 80, 60, 1000, 40, 20, 10 };
@@ -89,7 +89,7 @@ public class SystemsTests
 	}
 
 	[Fact]
-	public void replaceScoreSwapsOnlyTheRunsOwnEntry()
+	public void ReplaceScoreSwapsOnlyTheRunsOwnEntry()
 	{
 		Game.start();
 		GameData.selectedCar = 0;
@@ -110,7 +110,7 @@ public class SystemsTests
 
 	// Job 3
 	[Fact]
-	public void aScoreOf1000InARunCompletesBeginnerOnceWithBannerAndBonus()
+	public void AScoreOf1000InARunCompletesBeginnerOnceWithBannerAndBonus()
 	{
 		GameHost host = Game.start();
 		int obtained = 0;
@@ -130,7 +130,7 @@ public class SystemsTests
 	}
 
 	[Fact]
-	public void theListShowsProgressOfUnfinishedOnesOnly()
+	public void TheListShowsProgressOfUnfinishedOnesOnly()
 	{
 		GameHost host = Game.start();
 		GameData.statistics[(int)STATISTICS_TYPE.Distance] = 2345.6f;
@@ -148,7 +148,7 @@ public class SystemsTests
 	[InlineData(ACHIVMENT_TYPE.Tunnels_10)]
 	[InlineData(ACHIVMENT_TYPE.SpendGold_1000)]
 	[InlineData(ACHIVMENT_TYPE.Items_10)]
-	public void eachCountedAchievementCompletesAtItsTarget(ACHIVMENT_TYPE type)
+	public void EachCountedAchievementCompletesAtItsTarget(ACHIVMENT_TYPE type)
 	{
 		Game.start();
 		AchievementsSystem.runScore = 0;
@@ -175,7 +175,7 @@ public class SystemsTests
 	}
 
 	[Fact]
-	public void aRunIsCountedOnceThoughItsStartIsSentTwice()
+	public void ARunIsCountedOnceThoughItsStartIsSentTwice()
 	{
 		GameHost host = Game.start();
 		Game.run(host, toPlay);
@@ -187,7 +187,7 @@ public class SystemsTests
 
 	// Job 4
 	[Fact]
-	public void aRunCountsDistancePlayTimeItemsAndGoldSpent()
+	public void ARunCountsDistancePlayTimeItemsAndGoldSpent()
 	{
 		GameHost host = Game.start();
 		GameProp.instance.buyProp(GameProp.Type.Hide, 1);
@@ -210,7 +210,7 @@ public class SystemsTests
 
 	// Job 5
 	[Fact]
-	public void soundsReachTheAudiosAndAreSilentWhenSwitchedOff()
+	public void SoundsReachTheAudiosAndAreSilentWhenSwitchedOff()
 	{
 		GameHost host = Game.start();
 		Assert.Equal("sounds: Music_Menu", sounds(host));
@@ -235,7 +235,7 @@ public class SystemsTests
 
 	// Job 6
 	[Fact]
-	public void hideLastsItsTimeAndOwnedItemsAreSaved()
+	public void HideLastsItsTimeAndOwnedItemsAreSaved()
 	{
 		GameHost host = Game.start();
 		GameProp prop = GameProp.instance;
@@ -258,7 +258,7 @@ public class SystemsTests
 	[InlineData(GameProp.Type.Hide, 10, "UseHide")]
 	[InlineData(GameProp.Type.Life, 0, "")]
 	[InlineData(GameProp.Type.Magnet, 10, "GetMagnet")]
-	public void usingAnItemSpendsOneAndStartsItsTimeAndSound(GameProp.Type type, float duration, string sound)
+	public void UsingAnItemSpendsOneAndStartsItsTimeAndSound(GameProp.Type type, float duration, string sound)
 	{
 		GameHost host = Game.start();
 		Game.run(host, toPlay);
@@ -279,7 +279,7 @@ public class SystemsTests
 	}
 
 	[Fact]
-	public void pauseFreezesTheTimersAndANewRunEndsThem()
+	public void PauseFreezesTheTimersAndANewRunEndsThem()
 	{
 		GameHost host = Game.start();
 		GameProp prop = GameProp.instance;

@@ -7,8 +7,6 @@ namespace UnityEngine
 {
 	public class AnimationClip : Object
 	{
-		readonly List<AnimationEvent> events = new List<AnimationEvent>();
-
 		public AnimationClip()
 		{
 		}
@@ -22,9 +20,9 @@ namespace UnityEngine
 
 		public float length { get; private set; }
 
+		/// <summary>Compile-only: a clip here has no events to run.</summary>
 		public void AddEvent(AnimationEvent evt)
 		{
-			events.Add(evt);
 		}
 	}
 
@@ -133,7 +131,6 @@ namespace UnityEngine
 	public sealed class AnimationClipPair
 	{
 		public AnimationClip originalClip;
-		public AnimationClip overrideClip;
 	}
 
 	/// <summary>Compile-only: holds no clips here.</summary>

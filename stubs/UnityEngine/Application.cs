@@ -10,13 +10,12 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		static double elapsed, real;
+		static double elapsed;
 
 		/// <summary>Host.FrameTime times timeScale.</summary>
 		public static float deltaTime { get; private set; } = 1f / 30;
 		public static float unscaledDeltaTime { get; private set; } = 1f / 30;
 		public static float time { get { return (float)elapsed; } }
-		public static float realtimeSinceStartup { get { return (float)real; } }
 		public static float timeScale { get; set; } = 1;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; private set; }
@@ -26,13 +25,12 @@ namespace UnityEngine
 			unscaledDeltaTime = frame;
 			deltaTime = frame * timeScale;
 			elapsed += deltaTime;
-			real += frame;
 			frameCount++;
 		}
 
 		internal static void reset()
 		{
-			elapsed = real = 0;
+			elapsed = 0;
 			frameCount = 0;
 			timeScale = 1;
 			deltaTime = unscaledDeltaTime = Host.FrameTime;
@@ -95,12 +93,6 @@ namespace UnityEngine
 			return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
 		}
 
-		public static string GetString(string key, string defaultValue = "")
-		{
-			object v;
-			return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
-		}
-
 		public static void SetInt(string key, int value)
 		{
 			values[key] = value;
@@ -113,29 +105,6 @@ namespace UnityEngine
 			Save();
 		}
 
-		public static void SetString(string key, string value)
-		{
-			values[key] = value ?? "";
-			Save();
-		}
-
-		public static bool HasKey(string key)
-		{
-			return values.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			values.Remove(key);
-			Save();
-		}
-
-		public static void DeleteAll()
-		{
-			values.Clear();
-			Save();
-		}
-
 		public static void Save()
 		{
 			if (path == null)
@@ -145,9 +114,8 @@ namespace UnityEngine
 			StringBuilder sb = new StringBuilder();
 			foreach (KeyValuePair<string, object> p in values)
 			{
-				string type = p.Value is int ? "int" : p.Value is float ? "float" : "string";
 				string text = p.Value is float ? ((float)p.Value).ToString("R", CultureInfo.InvariantCulture) : p.Value.ToString();
-				sb.Append(escape(p.Key)).Append('\t').Append(type).Append('\t').Append(escape(text)).Append('\n');
+				sb.Append(p.Key).Append('\t').Append(p.Value is int ? "int" : "float").Append('\t').Append(text).Append('\n');
 			}
 			string dir = Path.GetDirectoryName(Path.GetFullPath(path));
 			Directory.CreateDirectory(dir);
@@ -169,41 +137,15 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				string key = unescape(f[0]), text = unescape(f[2]);
 				if (f[1] == "int")
 				{
-					values[key] = int.Parse(text, CultureInfo.InvariantCulture);
-				}
-				else if (f[1] == "float")
-				{
-					values[key] = float.Parse(text, CultureInfo.InvariantCulture);
+					values[f[0]] = int.Parse(f[2], CultureInfo.InvariantCulture);
 				}
 				else
 				{
-					values[key] = text;
+					values[f[0]] = float.Parse(f[2], CultureInfo.InvariantCulture);
 				}
 			}
-		}
-
-		static string escape(string s)
-		{
-			return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
-		}
-
-		static string unescape(string s)
-		{
-			StringBuilder sb = new StringBuilder();
-			for (int i = 0; i < s.Length; i++)
-			{
-				char c = s[i];
-				if (c == '\\' && i + 1 < s.Length)
-				{
-					c = s[++i];
-					c = c == 't' ? '\t' : c == 'n' ? '\n' : c == 'r' ? '\r' : c;
-				}
-				sb.Append(c);
-			}
-			return sb.ToString();
 		}
 	}
 

@@ -25,7 +25,6 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
 		public bool mute { get; set; }
-		public float volume { get; set; } = 1;
 		public float time { get; set; }
 		public bool isPlaying { get; private set; }
 

@@ -145,16 +145,6 @@ namespace UnityEngine
 			return invokes.Exists(p => p.Key == methodName);
 		}
 
-		public void CancelInvoke()
-		{
-			invokes.Clear();
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			invokes.RemoveAll(p => p.Key == methodName);
-		}
-
 		internal void stepInvokes()
 		{
 			foreach (KeyValuePair<string, float> p in invokes.ToArray())

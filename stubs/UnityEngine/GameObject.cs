@@ -171,18 +171,5 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		/// <summary>An active object of the scene with that name.</summary>
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in Engine.objects)
-			{
-				if (go.name == name && Engine.InScene(go))
-				{
-					return go;
-				}
-			}
-			return null;
-		}
 	}
 }

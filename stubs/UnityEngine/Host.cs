@@ -38,7 +38,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Makes go and everything under it an asset, as a prefab is: outside the scene (no
-		/// messages, not found by Find/FindObjectOfType); Instantiate gives a scene object.
+		/// messages, not found by FindObjectOfType); Instantiate gives a scene object.
 		/// </summary>
 		public static GameObject Prefab(GameObject go)
 		{
@@ -95,11 +95,6 @@ namespace UnityEngine
 		{
 			Engine.Broadcast("OnApplicationPause", !focus);
 			Engine.Broadcast("OnApplicationFocus", focus);
-		}
-
-		public static void PostRender()
-		{
-			Engine.Broadcast("OnPostRender");
 		}
 
 		/// <summary>The live objects of the scene, inactive ones too (not prefabs).</summary>

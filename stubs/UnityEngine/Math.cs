@@ -83,7 +83,7 @@ namespace UnityEngine
 		public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ", " + z.ToString("F1") + ")"; }
 	}
 
-	/// <summary>A rotation; Euler angles turn about z, then x, then y, as in Unity.</summary>
+	/// <summary>A rotation, kept as it is set.</summary>
 	public struct Quaternion
 	{
 		public float x, y, z, w;
@@ -97,35 +97,6 @@ namespace UnityEngine
 		}
 
 		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
-
-		public static Quaternion Euler(float x, float y, float z)
-		{
-			double r = Math.PI / 360;
-			double sx = Math.Sin(x * r), cx = Math.Cos(x * r), sy = Math.Sin(y * r), cy = Math.Cos(y * r);
-			double sz = Math.Sin(z * r), cz = Math.Cos(z * r);
-			return new Quaternion((float)(cy * sx * cz + sy * cx * sz), (float)(sy * cx * cz - cy * sx * sz),
-				(float)(cy * cx * sz - sy * sx * cz), (float)(cy * cx * cz + sy * sx * sz));
-		}
-
-		public static Quaternion Euler(Vector3 euler)
-		{
-			return Euler(euler.x, euler.y, euler.z);
-		}
-
-		internal Vector3 toEuler()
-		{
-			double sinX = Math.Max(-1, Math.Min(1, 2 * (w * x - y * z)));
-			double ex = Math.Asin(sinX);
-			double ey = Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y));
-			double ez = Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z));
-			return new Vector3(degrees(ex), degrees(ey), degrees(ez));
-		}
-
-		static float degrees(double radians)
-		{
-			double d = radians * 180 / Math.PI % 360;
-			return (float)(d < 0 ? d + 360 : d);
-		}
 	}
 
 	public struct Color
@@ -200,14 +171,10 @@ namespace UnityEngine
 		public static float Clamp01(float value) { return Clamp(value, 0, 1); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float MoveTowards(float current, float target, float maxDelta) { return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta; }
-		public static float Sign(float f) { return f >= 0 ? 1 : -1; }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
-		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Tan(float f) { return (float)Math.Tan(f); }
-		public static bool Approximately(float a, float b) { return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1.1e-44f); }
 	}
 
 	public static class Random

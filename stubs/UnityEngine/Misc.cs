@@ -136,17 +136,6 @@ namespace UnityEngine
 			return answer<T>(methodName);
 		}
 
-		public void CallStatic(string methodName, params object[] args)
-		{
-			log(methodName, args);
-		}
-
-		public T CallStatic<T>(string methodName, params object[] args)
-		{
-			log(methodName, args);
-			return answer<T>(methodName);
-		}
-
 		public T GetStatic<T>(string fieldName)
 		{
 			Console.WriteLine("[android] " + className + "." + fieldName);

@@ -73,11 +73,7 @@ namespace UnityEngine
 			set { localPosition = parentField == null ? value : value - parentField.position; }
 		}
 
-		public Quaternion rotation
-		{
-			get { return Quaternion.Euler(localEulerAngles); }
-			set { localEulerAngles = value.toEuler(); }
-		}
+		public Quaternion rotation { get; set; } = Quaternion.identity;
 
 		public Vector3 forward
 		{
