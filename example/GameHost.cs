@@ -31,6 +31,7 @@ public class GameHost
 		for (int i = 0; i < count; i++)
 		{
 			Host.Frame();
+			Host.PostRender();
 			if (GameState.state != lastState)
 			{
 				lastState = GameState.state;

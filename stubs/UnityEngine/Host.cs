@@ -97,6 +97,12 @@ namespace UnityEngine
 			Engine.Broadcast("OnApplicationFocus", focus);
 		}
 
+		/// <summary>Sends OnPostRender, as a camera does once it has rendered a frame.</summary>
+		public static void PostRender()
+		{
+			Engine.Broadcast("OnPostRender");
+		}
+
 		/// <summary>The live objects of the scene, inactive ones too (not prefabs).</summary>
 		public static IEnumerable<GameObject> SceneObjects()
 		{
