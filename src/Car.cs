@@ -8,6 +8,11 @@ public class Car : MonoBehaviour
 	public const int maxBlood = 3;
 	// Speeds rise by levelSpeedUp a level up to maxLevel (UIPlaying's speed table has 15 levels).
 	public const int maxLevel = 15;
+	// Each level of a bar over the first (UIStore.carsProperty) adds this share to what it rates.
+	public const float propertyStep = 0.1f;
+
+	/// <summary>The car's row in UIStore's tables.</summary>
+	public int index;
 
 	public int blood = maxBlood;
 	public GameObject CameraCarIn;
@@ -20,14 +25,20 @@ public class Car : MonoBehaviour
 	public float CarBoxColliderWidth = 2f;
 	public float CarBoxColliderLength = 4.5f;
 
+	/// <summary>1 at level 1 of the bar, more a level: 0 speed, 1 acceleration, 2 handling.</summary>
+	public float getProperty(int bar)
+	{
+		return 1f + (UIStore.carsProperty[index, bar] - 1) * propertyStep;
+	}
+
 	public float getBaseSpeed(int level)
 	{
-		return baseSpeed + (Mathf.Min(level, maxLevel) - 1) * levelSpeedUp;
+		return (baseSpeed + (Mathf.Min(level, maxLevel) - 1) * levelSpeedUp) * getProperty(0);
 	}
 
 	public float getTopSpeed(int level)
 	{
-		return topSpeed + (Mathf.Min(level, maxLevel) - 1) * levelSpeedUp;
+		return (topSpeed + (Mathf.Min(level, maxLevel) - 1) * levelSpeedUp) * getProperty(0);
 	}
 
 	/// <summary>

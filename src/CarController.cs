@@ -69,7 +69,7 @@ public class CarController : MonoBehaviour
 				}
 				break;
 			case GameState.State.Recover:
-				carSpeed = Mathf.MoveTowards(carSpeed, currentCar.currentBaseSpeed, accelerateRate * dt);
+				carSpeed = Mathf.MoveTowards(carSpeed, currentCar.currentBaseSpeed, accelerateRate * currentCar.getProperty(1) * dt);
 				leaveRoadBlock(dt);
 				if ((stateTimeLeft -= dt) <= 0)
 				{
@@ -101,7 +101,7 @@ public class CarController : MonoBehaviour
 		else if (isAccelerate)
 		{
 			target = currentCar.currentTopSpeed;
-			rate = accelerateRate;
+			rate = accelerateRate * currentCar.getProperty(1);
 		}
 		// An accelerate strip takes the car to its top speed, past it while accelerating; a
 		// decelerate strip holds it under its base speed.
@@ -127,7 +127,7 @@ public class CarController : MonoBehaviour
 		{
 			steer = 1;
 		}
-		moveX(currentCar.transform.position.x + Mathf.Clamp(steer, -1, 1) * steerSpeed * dt);
+		moveX(currentCar.transform.position.x + Mathf.Clamp(steer, -1, 1) * steerSpeed * currentCar.getProperty(2) * dt);
 	}
 
 	/// <summary>The car stays on the road, edges at x = +-9.9, with the margin of UIPlaying's edge warnings.</summary>
@@ -213,16 +213,22 @@ public class CarController : MonoBehaviour
 			}
 			else
 			{
-				currentCar.currentBaseSpeed += dt * currentCar.levelSpeedUp / shiftTime;
-				currentCar.currentTopSpeed += dt * currentCar.levelSpeedUp / shiftTime;
+				float speedUp = dt * currentCar.levelSpeedUp * currentCar.getProperty(0) / shiftTime;
+				currentCar.currentBaseSpeed += speedUp;
+				currentCar.currentTopSpeed += speedUp;
 			}
 			uiCtrl.uiPlaying.onShiftUp(isOver);
 		}
 	}
 
+	/// <summary>A run starts with the chosen car, the only one shown.</summary>
 	private void reset()
 	{
 		currentCar = cars[GameData.selectedCar];
+		foreach (Car car in cars)
+		{
+			car.gameObject.SetActive(car == currentCar);
+		}
 		currentCar.resetState();
 		carSpeed = 0;
 		level = 1;

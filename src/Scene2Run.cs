@@ -45,6 +45,7 @@ public partial class Scene2
 		for (int i = 0; i < carCtrl.cars.Length; i++)
 		{
 			Car car = add<Car>("car" + i, carCtrl.transform);
+			car.index = i;
 			car.CameraCarIn = make("CameraCarIn", car.transform);
 			car.CameraCarIn.AddComponent<Camera>();
 			carCtrl.cars[i] = car;

@@ -17,8 +17,10 @@ public class UIMoreCoins : UIBase
 	public GameObject btMoreCoinsBack;
 	public GameObject[] btPacks;
 
+	/// <summary>Once a start: the object the platform answers to, and the handler of its payments.</summary>
 	public static void registerListener()
 	{
+		_ = PlatformListener.Instance;
 		PlatformListener.onPaymentEvent -= onPayment;
 		PlatformListener.onPaymentEvent += onPayment;
 	}

@@ -76,6 +76,29 @@ public class RunTests
 		Assert.Equal("80", text("numSpeed"));
 	}
 
+	/// <summary>Half a second of W and S from the start of a run with that car: its speed, its gain, its x.</summary>
+	static float[] accelerateAndSteer(int carIndex)
+	{
+		GameHost host = Game.start();
+		GameData.saveSelectedCar(carIndex);
+		host.run("seed 5\nclick btPlay\nwait 240");
+		Assert.Equal(new[] { car }, CarController.instance.cars.Where(c => c.gameObject.activeSelf));
+		float baseSpeed = CarController.carSpeed;
+		host.run("hold W\nhold S\nwait 15");
+		return new[] { baseSpeed, CarController.carSpeed - baseSpeed, car.transform.position.x };
+	}
+
+	[Fact]
+	public void TheCarsBarsRaiseItsSpeedAccelerationAndSteering()
+	{
+		float[] tinyBee = accelerateAndSteer(0);
+		float[] darkKnight = accelerateAndSteer(6);
+		for (int i = 0; i < 3; i++)
+		{
+			Assert.True(darkKnight[i] > tinyBee[i] * 1.1f);
+		}
+	}
+
 	[Fact]
 	public void TrafficChangesLanesIsPassedOnceAndThreeAbreastAreBrokenUp()
 	{

@@ -65,6 +65,7 @@ public class ScreenTests
 		host.run("hold W");
 		toGameOver(host);
 		host.run("click btMainMenu\nwait 1\nclick btScores");
+		Assert.Single(Host.SceneObjects(), go => go.name == "PlatformListener");
 		Assert.Equal("Blue Bird", Game.find("uiScores").GetComponent<UIScores>().names[0].text);
 	}
 
@@ -127,6 +128,7 @@ public class ScreenTests
 	public void MoreCoinsFromTheStoreIsNeverPaidHereButAReportedPaymentIs()
 	{
 		GameHost host = startWithGold(100);
+		Assert.Single(Host.SceneObjects(), go => go.name == "PlatformListener");
 		host.run("click btStore\nclick btMoreCoins\nclick btCoins1");
 		Assert.True(UIMoreCoins.isFreeze);
 		host.run("wait 60\npress Escape");
@@ -135,7 +137,7 @@ public class ScreenTests
 		Assert.Null(Game.find("uiMoreCoins"));
 		Assert.False(UIMoreCoins.isFreeze);
 		Assert.Equal(100, GameData.goldAmounts);
-		PlatformListener.Instance.OnPayment("coins2");
+		Host.SendMessage("PlatformListener", "OnPayment", "coins2");
 		Assert.Equal("12100", text("coinsNum"));
 		Game.start(fresh: false);
 		Assert.Equal(12100, GameData.goldAmounts);

@@ -97,6 +97,24 @@ namespace UnityEngine
 			Engine.Broadcast("OnApplicationFocus", focus);
 		}
 
+		/// <summary>Sends message(arg) to the objects named name, as a platform's native code does.</summary>
+		public static void SendMessage(string name, string message, string arg)
+		{
+			foreach (GameObject go in SceneObjects())
+			{
+				if (go.name == name)
+				{
+					foreach (Component c in go.components.ToArray())
+					{
+						if (c is MonoBehaviour b && Engine.live(b))
+						{
+							Engine.Send(b, message, arg);
+						}
+					}
+				}
+			}
+		}
+
 		/// <summary>Sends OnPostRender, as a camera does once it has rendered a frame.</summary>
 		public static void PostRender()
 		{

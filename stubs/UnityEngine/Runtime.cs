@@ -78,7 +78,7 @@ namespace UnityEngine
 			return !go.destroyed && !go.prefab && go.activeInHierarchy;
 		}
 
-		static bool live(MonoBehaviour b)
+		internal static bool live(MonoBehaviour b)
 		{
 			return !b.destroyed && b.awoken && b.enabledField && InScene(b.go);
 		}
