@@ -86,7 +86,8 @@ public class Ai : MonoBehaviour
 
 	private void steerTo(int lane)
 	{
-		if (lane >= 0 && lane < X_Global.Instance.TrackNum && lane != AiCreator.limitLane && lane != laneType)
+		if (lane >= 0 && lane < X_Global.Instance.TrackNum && lane != AiCreator.limitLane
+			&& lane != (aiSteeringHelper != null ? aiSteeringHelper.laneType : laneType))
 		{
 			aiSteeringHelper = new AiSteeringHelper();
 			aiSteeringHelper.laneType = lane;

@@ -55,6 +55,7 @@ public class CarController : MonoBehaviour
 				break;
 			case GameState.State.Crash:
 				carSpeed = Mathf.MoveTowards(carSpeed, 0, brakeRate * dt);
+				playEngineSound();
 				leaveRoadBlock(dt);
 				if ((stateTimeLeft -= dt) <= 0)
 				{
@@ -70,6 +71,7 @@ public class CarController : MonoBehaviour
 				break;
 			case GameState.State.Recover:
 				carSpeed = Mathf.MoveTowards(carSpeed, currentCar.currentBaseSpeed, accelerateRate * currentCar.getProperty(1) * dt);
+				playEngineSound();
 				leaveRoadBlock(dt);
 				if ((stateTimeLeft -= dt) <= 0)
 				{
@@ -116,7 +118,7 @@ public class CarController : MonoBehaviour
 			rate = stripRate;
 		}
 		carSpeed = Mathf.MoveTowards(carSpeed, target, rate * dt);
-		AudioController.playSound(carSpeed > currentCar.currentBaseSpeed + 1f ? AudioName.Car_SpeedUp : AudioName.Car_SpeedNormal);
+		playEngineSound();
 
 		float steer = Input.acceleration.y;
 		if (Input.GetKey(KeyCode.A))
@@ -128,6 +130,11 @@ public class CarController : MonoBehaviour
 			steer = 1;
 		}
 		moveX(currentCar.transform.position.x + Mathf.Clamp(steer, -1, 1) * steerSpeed * currentCar.getProperty(2) * dt);
+	}
+
+	private void playEngineSound()
+	{
+		AudioController.playSound(carSpeed > currentCar.currentBaseSpeed + 1f ? AudioName.Car_SpeedUp : AudioName.Car_SpeedNormal);
 	}
 
 	/// <summary>The car stays on the road, edges at x = +-9.9, with the margin of UIPlaying's edge warnings.</summary>
@@ -248,6 +255,8 @@ public class CarController : MonoBehaviour
 		carSpeed = 0;
 		blow.show();
 		AudioController.stopSound(AudioName.Car_SpeedNormal);
+		AudioController.stopSound(AudioName.OnAccelerateRoad);
+		AudioController.stopSound(AudioName.OnDecelerateRoad);
 	}
 
 	public void pause() { }

@@ -104,9 +104,10 @@ public class UIController : MonoBehaviour
         AchievementsSystem.AchievementsContent content = AchievementsSystem.achievementsContents[(int)type];
         hintList.Add(content);
         // Where the bonus lands depends on state. In menus it goes straight into saved gold.
+        // So it does in the tutorial, whose coins are not kept.
         // During a run it joins the run's coins, which are saved later by delta. After game over
         // those coins were already saved, so the delta is saved at once.
-        if (GameState.state == GameState.State.UI)
+        if (GameState.state == GameState.State.UI || GameState.state == GameState.State.Tutorial)
         {
             GameData.saveGoldAmounts(GameData.goldAmounts + content.bonus);
             uiStore.coinsNum.text = GameData.goldAmounts.ToString();

@@ -112,6 +112,7 @@ public class UIGameOver : UIBase
 
 	private void setButtonsEnable(bool enable)
     {
+		SetButtonsEnable(enable);
 	}
 
 	public void show () {

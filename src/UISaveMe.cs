@@ -186,6 +186,10 @@ public class UISaveMe : UIBase
 	}
 
 	void setButtonsEnable(bool enable){
+		// The windows' own buttons; the hint's Yes and No and the more-coins window stay live.
+		foreach (GameObject bt in new GameObject[] { btBuy, btExit_Buy, btYeah, btExit_Yeah }) {
+			bt.GetComponent<UIButton> ().isEnabled = enable;
+		}
 	}
 
 	void Update ()

@@ -119,6 +119,7 @@ public class UIStore : UIBase
 		GameData.saveGoldAmounts(GameData.goldAmounts - price);
 		StatisticsSystem.onUseGold(price);
 		GameData.saveStatistics();
+		EventManager.onSaveGoldUpdate();
 		AudioController.playSound(AudioName.Buy);
 		updateCoins();
 		return true;

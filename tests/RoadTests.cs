@@ -129,6 +129,11 @@ public class RoadTests
 				Assert.Contains("OnDecelerateRoad", host.show());
 				Assert.True(CarController.carSpeed < speed - 1f);
 				Assert.True(rate < 1.01f);
+				// The run ends on the strip: its sound ends with it.
+				GameController.instance.gameOver();
+				host.run("wait 30");
+				Assert.DoesNotContain("OnDecelerateRoad", host.show());
+				return;
 			}
 			until(host, () => RoadEx.currentRoadEx == null);
 			steerTo(host, 1);

@@ -129,6 +129,7 @@ public class RunTests
 	public void CrashCostsALifeRecoversAndWarnsAtTheEdges()
 	{
 		GameHost host = drive();
+		host.run("hold W\nwait 60\nrelease W");
 		Ai hit = spawn(1, 3);
 		host.run("wait 1");
 		Assert.Equal(GameState.State.Crash, GameState.state);
@@ -136,7 +137,10 @@ public class RunTests
 		string shown = host.show();
 		Assert.Contains("life3<02.game palying_Right_life2>", shown);
 		Assert.Contains("CarImpact", shown);
-		host.run("wait 100");
+		// The crash brakes the car from its top speed: the engine drops to its normal sound.
+		host.run("wait 40");
+		Assert.Contains("Car_SpeedNormal", host.show());
+		host.run("wait 60");
 		Assert.Equal(GameState.State.Play, GameState.state);
 		Assert.False(hit.gameObject.activeSelf);
 		Assert.Equal(car.currentBaseSpeed, CarController.carSpeed);
@@ -210,10 +214,28 @@ public class RunTests
 	{
 		GameHost host = drive();
 		crashOut(host);
-		host.run("click btSaveMe\nclick " + button);
+		host.run("click btSaveMe");
+		Assert.Contains("[btRetry disabled]", host.show());
+		host.run("click " + button);
+		Assert.Equal(hint == 1, host.show().Contains("[btBuy disabled] [btExit_Buy disabled] text=\"Not enough coins. Get more?\" [btYes] [btNo]"));
+		Assert.Equal(hint == 1, !host.show().Contains("[btRetry]"));
 		Assert.Equal(hint == 1, Game.find("dialogHintBuy") != null);
 		Assert.Equal(hint == 1, Game.find("uiSaveMe") != null);
 		Assert.Equal(GameState.State.Over, GameState.state);
+	}
+
+	[Fact]
+	public void ACarChangingIntoALaneThatABlockClosesTurnsBackToTheMiddle()
+	{
+		GameHost host = drive();
+		Ai ai = spawn(1, 35, Ai.SteeringType.Left);
+		host.run("wait 20");
+		Assert.Equal(0, ai.aiSteeringHelper.laneType);
+		AiCreator.limitLane = 0;
+		AiController.instance.onRoadBlockEnter();
+		host.run("wait 30");
+		Assert.Equal(1, ai.laneType);
+		Assert.Equal(Lane.convertToXpos(1), ai.transform.position.x);
 	}
 
 	[Theory]
@@ -261,8 +283,11 @@ public class RunTests
 		Assert.Contains("tutorial_5_brake=", host.show());
 		host.run("hold Q\nwait 60\nrelease Q");
 		Assert.Contains("tutorial_6_acc=", host.show());
+		UIPlaying.score = 1000;
 		host.run("hold W\nwait 60\nrelease W\nwait 10");
 		Assert.Equal(GameState.State.Prepare, GameState.state);
+		// Beginner, completed in the tutorial, whose coins are not kept: its bonus is saved.
+		Assert.Equal(100, GameData.goldAmounts);
 		Assert.Equal(0f, car.transform.position.x);
 		host.run("wait 100");
 		Assert.Equal(GameState.State.Play, GameState.state);

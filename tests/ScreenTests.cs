@@ -55,7 +55,9 @@ public class ScreenTests
 		host.run("click btBuyCar");
 		Assert.False(GameData.carLocks[1]);
 		Assert.Equal(1, GameData.selectedCar);
-		Assert.Equal("500", text("coinsNum"));
+		// 2000 spent completes Big spender at once: its 200 are added.
+		Assert.Equal("700", text("coinsNum"));
+		Assert.Contains("\"Big spender\" bonus=\"200\"", host.show());
 		Assert.Null(Game.find("btBuyCar"));
 		host.run("click btCar2\nclick btBuyCar");
 		Assert.True(GameData.carLocks[2]);
