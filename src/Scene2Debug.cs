@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Scene 2: the debug overlay, only in debug mode (GameController.isDebugMode): the debug panel,
 /// an info printer and an info camera, the touch path, the FPS readouts, the legacy speed pointer
-/// and bars, a scrolling list and the atlas tool. Positions of GUIText and GUITexture objects are
+/// and bars, a scrolling list, the atlas tool and a measured model. The readouts pick their fonts
+/// and scale to the screen. Positions of GUIText and GUITexture objects are
 /// in viewport units, as in Unity.
 /// </summary>
 public partial class Scene2
@@ -29,16 +30,22 @@ public partial class Scene2
 		go.AddComponent<Camera>();
 		go.AddComponent<BW_Info_Screen_Path>();
 
-		guiText<FPS>("FPS", 0.02f, 0.98f);
-		guiText<FpsTest>("FpsTest", 0.02f, 0.94f);
+		scaled(guiText<FPS>("FPS", 0.02f, 0.98f).GetComponent<GUIText>());
+		scaled(guiText<FpsTest>("FpsTest", 0.02f, 0.94f).GetComponent<GUIText>());
 
 		add<SpeedPointerRotate>("SpeedPointerRotate", null).texture = new Texture2D(16, 64);
 		add<ProgressBar>("ProgressBar", null).texture = new Texture2D(128, 16);
 		CT_Progress_bar bar = add<CT_Progress_bar>("CT_Progress_bar", null);
-		bar.gameObject.AddComponent<GUITexture>();
+		bar.gameObject.AddComponent<GUITexture>().pixelInset = new Rect(10, 10, 128, 16);
+		bar.gameObject.AddComponent<GUITextureScaler>();
 		bar.TT_get = new Texture2D(128, 16);
 
 		buildList();
+
+		// A model the size of a car, measured at Start.
+		go = make("Tool_MeasureModelSizeMeasure", null);
+		go.AddComponent<Renderer>().bounds = new Bounds(Vector3.zero, new Vector3(2f, 1.4f, 4.5f));
+		go.AddComponent<Tool_MeasureModelSizeMeasure>();
 
 		Tool_PackAtlaTextures tool = add<Tool_PackAtlaTextures>("Tool_PackAtlaTextures", null);
 		tool.gameObject.AddComponent<GUITexture>();
@@ -52,6 +59,21 @@ public partial class Scene2
 		t.gameObject.AddComponent<GUIText>();
 		t.transform.position = new Vector3(x, y, 0);
 		return t;
+	}
+
+	/// <summary>A readout 4 px off its place, its font picked by the screen's width (fonts
+	/// mini, small, middle, large) and its offset scaled to the screen.</summary>
+	static void scaled(GUIText text)
+	{
+		text.pixelOffset = new Vector2(4f, -4f);
+		FontSelect select = text.gameObject.AddComponent<FontSelect>();
+		string[] sizes = { "mini", "small", "middle", "large" };
+		for (int i = 0; i < sizes.Length; i++)
+		{
+			select.fonts[i] = new Font();
+			select.fonts[i].name = "font_" + sizes[i];
+		}
+		text.gameObject.AddComponent<GUITextureScaler>();
 	}
 
 	/// <summary>Six items of 100 px, a quarter of the screen apart: taller than the screen.</summary>

@@ -27,6 +27,9 @@ public partial class Scene2
 		for (int i = 0; i < roadPartCount; i++)
 		{
 			bridge.seaPlanes[i] = make("seaPlane" + i, bridge.transform);
+			bridge.seaPlanes[i].AddComponent<Renderer>();
+			// The sea's waves roll toward the car.
+			bridge.seaPlanes[i].AddComponent<TextureAnimation>().offsetSpeed_Y = 0.1f;
 		}
 		tunnel.gameObject.SetActive(false);
 		bridge.gameObject.SetActive(false);

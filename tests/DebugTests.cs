@@ -24,7 +24,8 @@ public class DebugTests
 		float min = AiCreator.minCreateDistance;
 		try
 		{
-			Game.start(debug: true).run("gui False\ngui Scale\nedit 1 0.5\ngui minS\nedit 30 45");
+			Game.start(debug: true).run("gui False\ngui Scale\nedit 1 0.5\nedit 0.5 -1\ngui minS\nedit 30 45");
+			// The engine refuses a scale below 0.
 			Assert.Equal(0.5f, Time.timeScale);
 			Assert.Equal(45f, AiCreator.minCreateDistance);
 		}
@@ -41,6 +42,29 @@ public class DebugTests
 		string[] debug = { "BW_GUI_Controler", "BW_Info_Controler", "BW_Info_Printer", "BW_Info_Camera", "BW_Info_Screen_Path",
 			"FPS", "FpsTest", "SpeedPointerRotate", "ProgressBar", "CT_Progress_bar", "UIList", "Tool_PackAtlaTextures" };
 		Assert.DoesNotContain(Host.SceneObjects(), go => debug.Contains(go.name));
+	}
+
+	[Fact]
+	public void ReadoutsPickTheirFontAndScaleToTheScreenAndTheModelIsMeasured()
+	{
+		TextWriter error = System.Console.Error;
+		StringWriter log = new StringWriter();
+		Host.SetScreen(400, 240);
+		try
+		{
+			System.Console.SetError(log);
+			Game.start(debug: true).run("wait 1");
+			GUIText fps = get<GUIText>("FPS");
+			Assert.Equal("font_middle", fps.font.name);
+			Assert.Equal(new Vector2(2f, -2f), fps.pixelOffset);
+			Assert.Equal(new Rect(5, 5, 64, 8), get<GUITexture>("CT_Progress_bar").pixelInset);
+			Assert.Equal("", log.ToString());
+		}
+		finally
+		{
+			Host.SetScreen(800, 480);
+			System.Console.SetError(error);
+		}
 	}
 
 	[Fact]

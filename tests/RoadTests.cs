@@ -76,6 +76,11 @@ public class RoadTests
 			return road.roads[2].gameObject.activeSelf;
 		}));
 		Assert.NotNull(atEntry);
+		// Under the bridge the sea's texture rolls.
+		Material sea = ((Bridge)road.roads[2]).seaPlanes[0].GetComponent<Renderer>().material;
+		float offset = sea.mainTextureOffset.y;
+		until(host, () => false, 15);
+		Assert.Equal(offset + 0.05f, sea.mainTextureOffset.y, 3);
 		Assert.False(RoadController.isInTunnel);
 		Assert.Equal(GameState.State.Play, GameState.state);
 	}

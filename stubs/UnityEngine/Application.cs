@@ -16,7 +16,22 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; } = 1f / 30;
 		public static float unscaledDeltaTime { get; private set; } = 1f / 30;
 		public static float time { get { return (float)elapsed; } }
-		public static float timeScale { get; set; } = 1;
+		static float scale = 1;
+
+		/// <summary>A value below 0 is refused with an error; the scale stays as it was.</summary>
+		public static float timeScale
+		{
+			get { return scale; }
+			set
+			{
+				if (value < 0)
+				{
+					Debug.LogError("Time.timeScale is out of range: it can't be below 0.");
+					return;
+				}
+				scale = value;
+			}
+		}
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; private set; }
 
@@ -155,6 +170,12 @@ namespace UnityEngine
 		public static void Log(object message)
 		{
 			Console.WriteLine(message ?? "Null");
+		}
+
+		/// <summary>Printed to standard error.</summary>
+		public static void LogError(object message)
+		{
+			Console.Error.WriteLine(message ?? "Null");
 		}
 
 		public static void Break()

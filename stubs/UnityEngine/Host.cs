@@ -46,6 +46,14 @@ namespace UnityEngine
 			return go;
 		}
 
+		/// <summary>The screen's size in pixels, 800 x 480 until set; what reads it in Awake reads it
+		/// when a scene loads.</summary>
+		public static void SetScreen(int width, int height)
+		{
+			Screen.widthField = width;
+			Screen.heightField = height;
+		}
+
 		/// <summary>Down in the next frame, up in the one after.</summary>
 		public static void PressKey(KeyCode key)
 		{

@@ -178,17 +178,19 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>A landscape phone screen.</summary>
+	/// <summary>A landscape phone screen, 800 x 480 unless the host sets another.</summary>
 	public static class Screen
 	{
+		internal static int widthField = 800, heightField = 480;
+
 		public static int width
 		{
-			get { return 800; }
+			get { return widthField; }
 		}
 
 		public static int height
 		{
-			get { return 480; }
+			get { return heightField; }
 		}
 	}
 }
