@@ -4,8 +4,8 @@ using UnityEngine;
 /// Scene 2: the debug overlay, only in debug mode (GameController.isDebugMode): the debug panel,
 /// an info printer and an info camera, the touch path, the FPS readouts, the legacy speed pointer
 /// and bars, a scrolling list, the atlas tool and a measured model. The readouts pick their fonts
-/// and scale to the screen. Positions of GUIText and GUITexture objects are
-/// in viewport units, as in Unity.
+/// and scale to the screen. Positions of GUIText and GUITexture objects are in viewport units, as
+/// in Unity.
 /// </summary>
 public partial class Scene2
 {
