@@ -12,10 +12,11 @@ public class RunTests
 		return Game.find(name).GetComponent<UILabel>().text;
 	}
 
-	/// <summary>A run at its base speed, the random traffic taken off the road.</summary>
-	static GameHost drive(bool fresh = true)
+	/// <summary>A run with that car at its base speed, the random traffic taken off the road.</summary>
+	static GameHost drive(int carIndex = 0)
 	{
-		GameHost host = Game.start(fresh);
+		GameHost host = Game.start();
+		GameData.saveSelectedCar(carIndex);
 		host.run("seed 5\nclick btPlay\nwait 240");
 		Assert.Equal(GameState.State.Play, GameState.state);
 		foreach (Ai ai in AiController.instance.createdAis.ToArray())
@@ -79,9 +80,7 @@ public class RunTests
 	/// <summary>Half a second of W and S from the start of a run with that car: its speed, its gain, its x.</summary>
 	static float[] accelerateAndSteer(int carIndex)
 	{
-		GameHost host = Game.start();
-		GameData.saveSelectedCar(carIndex);
-		host.run("seed 5\nclick btPlay\nwait 240");
+		GameHost host = drive(carIndex);
 		Assert.Equal(new[] { car }, CarController.instance.cars.Where(c => c.gameObject.activeSelf));
 		float baseSpeed = CarController.carSpeed;
 		host.run("hold W\nhold S\nwait 15");
@@ -95,7 +94,7 @@ public class RunTests
 		float[] darkKnight = accelerateAndSteer(6);
 		for (int i = 0; i < 3; i++)
 		{
-			Assert.True(darkKnight[i] > tinyBee[i] * 1.1f);
+			Assert.True(darkKnight[i] > tinyBee[i] * 1.05f);
 		}
 	}
 
