@@ -112,13 +112,7 @@ namespace UnityEngine
 			{
 				if (go.name == name)
 				{
-					foreach (Component c in go.components.ToArray())
-					{
-						if (c is MonoBehaviour b && Engine.live(b))
-						{
-							Engine.Send(b, message, arg);
-						}
-					}
+					Engine.SendToObject(go, message, arg);
 				}
 			}
 		}

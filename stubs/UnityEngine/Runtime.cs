@@ -78,7 +78,7 @@ namespace UnityEngine
 			return !go.destroyed && !go.prefab && go.activeInHierarchy;
 		}
 
-		internal static bool live(MonoBehaviour b)
+		static bool live(MonoBehaviour b)
 		{
 			return !b.destroyed && b.awoken && b.enabledField && InScene(b.go);
 		}
@@ -362,13 +362,18 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects.ToArray())
 			{
-				foreach (Component c in go.components.ToArray())
+				SendToObject(go, message, args);
+			}
+		}
+
+		internal static void SendToObject(GameObject go, string message, params object[] args)
+		{
+			foreach (Component c in go.components.ToArray())
+			{
+				MonoBehaviour b = c as MonoBehaviour;
+				if ((object)b != null && live(b))
 				{
-					MonoBehaviour b = c as MonoBehaviour;
-					if ((object)b != null && live(b))
-					{
-						Send(b, message, args);
-					}
+					Send(b, message, args);
 				}
 			}
 		}
