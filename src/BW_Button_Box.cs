@@ -38,7 +38,7 @@ public class BW_Button_Box
 				int index = i * col + j;
 				if(GUI.Button(new Rect(position.x + j * singleWidth,
 				                       position.y + i * singleHeight,
-				                       singleWidth, singleHeight), index.ToString( )))
+				                       singleWidth, singleHeight), index.ToString( )) && enable)
 				{
 					return i * col + j;
 				}

@@ -24,7 +24,7 @@ public class BW_Info_Screen_Path : MonoBehaviour {
 			return (num + 1) % POINTS_COUNT;
 		}
 		public void push (Vector2 point) {
-			if(isEmpty () || Vector2.Distance (point, points[_tail]) >= MIN_POINTS_STEP) {
+			if(isEmpty () || Vector2.Distance (point, points[(_tail + POINTS_COUNT - 1) % POINTS_COUNT]) >= MIN_POINTS_STEP) {
 				points[_tail] = point;
 				_tail = next(_tail);
 				if (_tail == _head) {
@@ -53,6 +53,11 @@ public class BW_Info_Screen_Path : MonoBehaviour {
 			lineMaterial = new Material ("Shader \"Lines/Colored Blended\" {SubShader { Pass {  Blend SrcAlpha OneMinusSrcAlpha  ZWrite Off Cull Off Fog { Mode Off }  BindChannels { Bind \"vertex\", vertex Bind \"color\", color }} } }");
 			lineMaterial.hideFlags = HideFlags.HideAndDontSave;
 			lineMaterial.shader.hideFlags = HideFlags.HideAndDontSave;
+		}
+	}
+	void OnDestroy () {//HideAndDontSave的材质不会随场景释放
+		if (lineMaterial != null) {
+			Destroy (lineMaterial);
 		}
 	}
 	public void initDrawPlane () {

@@ -44,6 +44,7 @@ public class BW_Slider {
 	private bool sliderFlag;//显示滑动条的标志位
 	private bool optionFlag;//显示可选项的标志位
 	private GUIStyle fontStyle;	//显示字体的样式
+	private string valueText, rangeText, lengthText;	//输入框里的文本（保留未完成的输入，如"-"、"1."）
 
 	public void init (float posX, float posY, bool initType, float initLength, float initRange, string initTitle) {
 		position.x = posX; position.y = posY;
@@ -67,16 +68,16 @@ public class BW_Slider {
 			} else {
 				value = GUI.VerticalSlider (sliderPos, value, -range, range);
 			}
-			value = float.Parse (GUI.TextField (textPos, value.ToString ()));
+			value = textField (textPos, value, ref valueText);
 			if (optionFlag) {
 				//options
 				if (GUI.Button (zeroPos, "clear")) {
 					value = 0;
 				}
 				GUI.Label (rangeTitlePos, "range", fontStyle);
-				range = float.Parse (GUI.TextField (rangePos, range.ToString ()));
+				range = textField (rangePos, range, ref rangeText);
 				GUI.Label (lengthTitlePos, "length", fontStyle);
-				tmpLength = float.Parse (GUI.TextField (lengthPos, tmpLength.ToString ()));
+				tmpLength = textField (lengthPos, tmpLength, ref lengthText);
 				if (Mathf.Abs (tmpLength - length) > 10) {
 					length = tmpLength;
 					resetPos ();
@@ -93,6 +94,15 @@ public class BW_Slider {
 			}
 		}
 		return value;
+	}
+	//数字输入框：文本表示别的数时换成该数；文本不是数字时数值不变
+	private float textField (Rect pos, float number, ref string text) {
+		float parsed;
+		if (text == null || (float.TryParse (text, out parsed) && parsed != number)) {
+			text = number.ToString ();
+		}
+		text = GUI.TextField (pos, text);
+		return float.TryParse (text, out parsed) ? parsed : number;
 	}
 
 	//重新布局GUI

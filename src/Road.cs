@@ -148,7 +148,7 @@ public class Road : MonoBehaviour
         #region Public Methods
         public int ave()
         {
-            return sum >> 7 ;
+            return empty() ? 0 : sum / ( ( tail - head + MAX_TIME_QUEEN_LENGTH ) & BIT_NUMBER ) ;
         }
 
         public void clear()

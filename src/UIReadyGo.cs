@@ -41,6 +41,7 @@ public class UIReadyGo : MonoBehaviour
 		gameObject.SetActive (true);
 		Ani.Play ("ReadyGo", 0);
 		hasPlaySound = false;
+		NextFrame = false;
 
 		NumIndex = 0;
 		onChangeImage (NumIndex);
@@ -66,8 +67,8 @@ public class UIReadyGo : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The first Update is skipped. Each time the "ReadyGo" state ends, the next image shows and
-	/// the state replays. Index 3 hides, since only 0..2 are shown.
+	/// The first Update after each show is skipped. Each time the "ReadyGo" state ends, the next
+	/// image shows and the state replays. Index 3 hides, since only 0..2 are shown.
 	/// </summary>
 	void Update(){
 		if (NextFrame) {

@@ -24,10 +24,13 @@ public class DebugTests
 		float min = AiCreator.minCreateDistance;
 		try
 		{
-			Game.start(debug: true).run("gui False\ngui Scale\nedit 1 0.5\nedit 0.5 -1\ngui minS\nedit 30 45");
+			// A lone minus sign or a number not yet typed to its end stays in the field.
+			Game.start(debug: true).run("gui False\ngui Scale\nedit 1 -\nedit - 0.\nedit 0. 0.5\nedit 0.5 -1\ngui minS\nedit 30 45");
 			// The engine refuses a scale below 0.
 			Assert.Equal(0.5f, Time.timeScale);
 			Assert.Equal(45f, AiCreator.minCreateDistance);
+			Game.start(fresh: false, debug: true).run("gui False\ngui Scale\ngui Scale\nedit 2 -\nedit - 3");
+			Assert.Equal(3f, ((BW_Slider)typeof(BW_GUI_Controler).GetField("SLD_Time_Scale", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).range);
 		}
 		finally
 		{
@@ -102,6 +105,16 @@ public class DebugTests
 		Assert.Equal("BW_Info_Printer\n", text.text);
 		host.run("gui H");
 		Assert.False(text.enabled);
+	}
+
+	[Fact]
+	public void TouchPathKeepsPointsAStepApartFromTheLastOne()
+	{
+		GameHost host = Game.start(debug: true);
+		host.run("touch 400 300\nwait 1\ntouch 404 300\nwait 1\ntouch 420 300\nwait 1");
+		object points = field<object>(get<BW_Info_Screen_Path>("BW_Info_Screen_Path"), "screenPoints");
+		Assert.Equal(2, (int)points.GetType().GetProperty("tail").GetValue(points));
+		Assert.Equal(new Vector2(420, 300), ((Vector2[])points.GetType().GetField("points").GetValue(points))[1]);
 	}
 
 	[Fact]
