@@ -24,12 +24,13 @@ public class DebugTests
 		float min = AiCreator.minCreateDistance;
 		try
 		{
-			// A lone minus sign or a number not yet typed to its end stays in the field.
-			Game.start(debug: true).run("gui False\ngui Scale\nedit 1 -\nedit - 0.\nedit 0. 0.5\nedit 0.5 -1\ngui minS\nedit 30 45");
+			// A lone minus sign or a number not yet typed to its end stays in the field; the second
+			// click on Scale opens its range field.
+			Game.start(debug: true).run("gui False\ngui Scale\nedit 1 -\nedit - 0.\nedit 0. 0.5\nedit 0.5 -1\ngui minS\nedit 30 45"
+				+ "\ngui Scale\nedit 2 -\nedit - 3");
 			// The engine refuses a scale below 0.
 			Assert.Equal(0.5f, Time.timeScale);
 			Assert.Equal(45f, AiCreator.minCreateDistance);
-			Game.start(fresh: false, debug: true).run("gui False\ngui Scale\ngui Scale\nedit 2 -\nedit - 3");
 			Assert.Equal(3f, ((BW_Slider)typeof(BW_GUI_Controler).GetField("SLD_Time_Scale", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).range);
 		}
 		finally
