@@ -5,7 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 8: the debug overlay (debug mode only) and the stand-alone components.</summary>
+/// <summary>The debug overlay (debug mode only) and the stand-alone components.</summary>
 public class DebugTests
 {
 	static T get<T>(string name) where T : Component

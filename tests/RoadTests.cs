@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 6: road sections, road blocks, speed strips, fog and the Hide item.</summary>
+/// <summary>Road sections, road blocks, speed strips, fog and the Hide item.</summary>
 public class RoadTests
 {
 	static RoadController road { get { return RoadController.instance; } }

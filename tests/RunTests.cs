@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5: the run - driving, traffic, crash, game over, save me, pause, tutorial.</summary>
+/// <summary>The run - driving, traffic, crash, game over, save me, pause, tutorial.</summary>
 public class RunTests
 {
 	static Car car { get { return CarController.instance.currentCar; } }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 7: store, options, more coins, the camera mode and the new-best badge.</summary>
+/// <summary>Store, options, more coins, the camera mode and the new-best badge.</summary>
 public class ScreenTests
 {
 	static string text(string name)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 3: the start and the main menu's screens.</summary>
+/// <summary>The start and the main menu's screens.</summary>
 public class StartTests
 {
 	[Fact]

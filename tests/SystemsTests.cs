@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 4: saved data, scores, achievements, statistics, sound, items.</summary>
+/// <summary>Saved data, scores, achievements, statistics, sound, items.</summary>
 public class SystemsTests
 {
 	const string toPlay = "seed 1\nclick btPlay\nwait 120";
