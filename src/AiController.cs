@@ -262,7 +262,7 @@ public class AiController : MonoBehaviour
 		GameObject bonus = getPassCarBonus(laneType);
 		if (bonus == null)
 		{
-			bonus = Instantiate(passCarBonusTemplate[laneType]) as GameObject;
+			bonus = Instantiate(passCarBonusTemplate[laneType]);
 		}
         bonus.active = true;
 		passCarBonusQueue.Add(bonus);
@@ -455,8 +455,7 @@ public class AiController : MonoBehaviour
             {
                 if (!RoadController.isInTunnel)
                 {
-                    Ai[] ais = null;
-                    ais = aiCreator.updateCreateAis();
+                    Ai[] ais = aiCreator.updateCreateAis();
                     addAis(ais);
                 }
 			    checkCanAcross();

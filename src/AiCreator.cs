@@ -47,7 +47,7 @@ public class AiCreator
 		
 		if(ai == null)
 		{
-			GameObject go = GameObject.Instantiate(templateAis[aiStyle]) as GameObject;
+			GameObject go = GameObject.Instantiate(templateAis[aiStyle]);
 			return go.GetComponent<Ai>();
 		}
 		else

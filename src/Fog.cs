@@ -126,7 +126,7 @@ public class Fog : MonoBehaviour
 		setState(State_Showing);
 		if(GameData.isFirstShowFog)
 		{
-			driveFogHint = (GameObject)Instantiate(GameData.isRightHand ? driveFogHintTemplate : driveFogHintTemplate_LeftHand);
+			driveFogHint = Instantiate(GameData.isRightHand ? driveFogHintTemplate : driveFogHintTemplate_LeftHand);
 			driveFogHint.transform.parent = GameController.instance.PageParent;
 			driveFogHint.GetComponent<Animation>().Play("UseDriveFogHint_Show");
 		}

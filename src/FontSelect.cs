@@ -29,7 +29,7 @@ public class FontSelect : MonoBehaviour {
 			textSize = FONT_LARGE;
 		}
 
-		this.GetComponent<GUIText>().font = (Font)this.fonts[textSize];
+		this.GetComponent<GUIText>().font = this.fonts[textSize];
 		
 		if (this.fontColor != Color.white && isSetColer){
 			// The material is copied so the tint does not change other texts that share the font's

@@ -298,11 +298,11 @@ public class GameController : MonoBehaviour {
 			GameObject tutorial;
 			if(GameData.isRightHand)
 			{
-				tutorial = (GameObject)Instantiate(tutorialPrefab);
+				tutorial = Instantiate(tutorialPrefab);
 			}
 			else
 			{
-				tutorial = (GameObject)Instantiate(tutorialPrefab_LeftHand);
+				tutorial = Instantiate(tutorialPrefab_LeftHand);
 			}
 			
 			// The tutorial is placed at the parent's origin at unit scale after being parented.

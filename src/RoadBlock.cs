@@ -145,7 +145,7 @@ public class RoadBlock : RoadEx
 		GameObject newBox ;
 		for( int i = 0 ; i < maxSideBoxCount ; i++ )
 		{
-			newBox = Instantiate( boxTemlateList[ 0 ] ) as GameObject;
+			newBox = Instantiate( boxTemlateList[ 0 ] );
 			newBox.transform.parent = blockSidesList[ 0 ].transform ;
 			newBox.transform.localPosition = new Vector3( 0 , 0 , oneSideBoxLength* (1 + i ) ) ;
 			newBox.SetActive( false ) ;
@@ -156,7 +156,7 @@ public class RoadBlock : RoadEx
 		sideBoxes_R = new GameObject[ maxSideBoxCount ] ;
 		for( int i = 0 ; i < maxSideBoxCount ; i++ )
 		{
-			newBox = Instantiate( boxTemlateList[ 1 ] ) as GameObject;
+			newBox = Instantiate( boxTemlateList[ 1 ] );
 			newBox.transform.parent = blockSidesList[ 1 ].transform ;
 			newBox.transform.localPosition = new Vector3( 0 , 0 , oneSideBoxLength * (1 + i )) ;
 			newBox.SetActive( false ) ;

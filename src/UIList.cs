@@ -106,7 +106,6 @@ public class UIList : MonoBehaviour
 
     private void moveAll(float deltaY)
     {
-        Transform transform = base.transform;
         // Position is in viewport units and edges in pixels: 48 px on a 480 px camera moves the
         // transform by 0.1.
         transform.position += new Vector3(0f, deltaY/listCamera.pixelHeight, 0f);

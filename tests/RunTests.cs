@@ -28,7 +28,7 @@ public class RunTests
 
 	static Ai spawn(int lane, float z, Ai.SteeringType steering = Ai.SteeringType.Null)
 	{
-		Ai ai = ((GameObject)Object.Instantiate(AiController.instance.templateAis[0])).GetComponent<Ai>();
+		Ai ai = Object.Instantiate(AiController.instance.templateAis[0]).GetComponent<Ai>();
 		ai.transform.parent = AiController.instance.transform;
 		ai.transform.position = new Vector3(Lane.convertToXpos(lane), 0, z);
 		ai.laneType = lane;
