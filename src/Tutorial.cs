@@ -9,7 +9,7 @@ public class Tutorial : MonoBehaviour
     private const int state_score_3 = 3;
     private const int state_steering_1 = 1;
     private const int state_taping_2 = 2;
-    private const int state_tutotialOver = 5;
+    private const int state_brake_5 = 5;
     private  UnityEngine.GameObject btPause;
     private bool hasPlayCarEngine;
     private  bool hasPlayItemExit;
@@ -69,7 +69,7 @@ public class Tutorial : MonoBehaviour
             case state_item_4:
                 tutorial_4_item.GetComponent<TweenAlpha>().PlayForward();
                 break;
-            case state_tutotialOver:
+            case state_brake_5:
                 tutorial_5_brake.GetComponent<TweenAlpha>().PlayForward();
                 break;
 
@@ -144,10 +144,10 @@ public class Tutorial : MonoBehaviour
 
     private void InitAnimationMotion()
     {
-        var transform = GetComponent<Animator>();
+        var animator = GetComponent<Animator>();
 
         AnimatorOverrideController controller = new AnimatorOverrideController();
-        controller.runtimeAnimatorController = transform.runtimeAnimatorController;
+        controller.runtimeAnimatorController = animator.runtimeAnimatorController;
         var animationClips = controller.clips;
         foreach (var clip in animationClips)
         {
@@ -288,11 +288,11 @@ public class Tutorial : MonoBehaviour
 
                 if (hasPlayItemExit && !tutorial_4_item.GetComponent<TweenAlpha>().enabled)
                 {
-                    setState(state_tutotialOver);
+                    setState(state_brake_5);
                 }
 
                 break;
-            case state_tutotialOver:
+            case state_brake_5:
                     if(!hasPlayBrakeEnter && !tutorial_5_brake.GetComponent<TweenAlpha>().enabled && isUserBrake())
                 {
                     hasPlayBrakeEnter = true;
