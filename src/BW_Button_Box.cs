@@ -40,7 +40,7 @@ public class BW_Button_Box
 				                       position.y + i * singleHeight,
 				                       singleWidth, singleHeight), index.ToString( )) && enable)
 				{
-					return i * col + j;
+					return index;
 				}
 			}
 		}

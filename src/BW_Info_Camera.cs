@@ -38,7 +38,7 @@ public class BW_Info_Camera : BW_Infomations
 	
 	public void OnGUI( )
 	{
-		if(GUI.Button(new Rect(screenPosition.x, (1- _cameraScreenRect.y - _cameraScreenRect.height ) * Screen.height , 50, 30), "H"))
+		if(GUI.Button(new Rect(screenPosition.x, (1- _cameraScreenRect.y - _cameraScreenRect.height ) * Screen.height , BW_INFO_COMMON_BUTTON_WIDTH, BW_INFO_COMMON_BUTTON_HEIGHT), "H"))
 		{
 			hide();
 		}

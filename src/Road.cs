@@ -3,7 +3,7 @@ using UnityEngine;
 public class Road : MonoBehaviour
 {
     #region Private Constants
-    private const float ONE_OVER_TIME_QUEEN_SCALE = 1.525879e-05f;
+    private const float ONE_OVER_TIME_QUEEN_SCALE = 1f / TIME_QUEEN_SCALE;
     private const int TIME_QUEEN_SCALE = 65536;
     #endregion
 

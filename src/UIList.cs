@@ -11,7 +11,7 @@ public class UIList : MonoBehaviour
     public Camera listCamera;
     public GUITexture topItem;
     /// <summary>
-    /// Must equal the length of velocityQueue; the ring index wraps by this value.
+    /// The length of velocityQueue; the ring index wraps by this value.
     /// </summary>
     private const int velocityQueueCount = 8;
     private float bottomList;
@@ -36,7 +36,7 @@ public class UIList : MonoBehaviour
     private int velocityQueueIndex;
     private int velocitySign;
     private float velocityY;
-    private float[] velocityQueue = new float[8];
+    private float[] velocityQueue = new float[velocityQueueCount];
 
     /// <summary>
     /// Coasting after release: speed falls by 1500 px/s² until it would change sign or drops under

@@ -548,7 +548,7 @@ public class UIPlaying : UIBase
 		if (GameState.state == GameState.State.Play) {
 			if (CurCar.transform.position.x <= 0) {
 				offX = CurCar.transform.position.x + 9.9f - (0.5f + CurCar.CarBoxColliderWidth * 0.5f);
-				if (offX < 3) {
+				if (offX < DistanceWarning.warningDistance) {
 					leftWarning.show (true, offX);
 					rightWarning.show (false, offX);
 				} else {
@@ -557,7 +557,7 @@ public class UIPlaying : UIBase
 				}
 			} else {
 				offX = 9.9f - CurCar.transform.position.x - (0.5f + CurCar.CarBoxColliderWidth * 0.5f);
-				if (offX < 3) {
+				if (offX < DistanceWarning.warningDistance) {
 					leftWarning.show (false, offX);
 					rightWarning.show (true, offX);
 				} else {

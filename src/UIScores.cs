@@ -29,7 +29,7 @@ public class UIScores : UIBase
 
 		// Always fills 10 rows, so both label arrays and GameData.scores need 10 entries. A score
 		// of 0 marks an empty slot. Otherwise carsScore must be 0..6 to index carsName.
-		for (int i = 0; i < 10; i++) {
+		for (int i = 0; i < GameData.scoreCount; i++) {
 			scores [i].text = GameData.scores [i].ToString ();
 
 			if (GameData.scores [i] == 0) {
