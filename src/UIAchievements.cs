@@ -17,8 +17,6 @@ public class UIAchievements : UIBase
 
     private void createItems()
     {
-        UIAchievementsItem Item_first = null;
-        UIAchievementsItem Item_end = null;
         listItems = new UIAchievementsItem[AchievementsSystem.achievementsContents.Length];
         for (int i = AchievementsSystem.achievementsContents.Length-1; i >= 0; i--)
         {
@@ -28,15 +26,6 @@ public class UIAchievements : UIBase
             item.Bonus.text = AchievementsSystem.achievementsContents[i].bonus.ToString();
             item.transform.parent = grid.transform;
             item.transform.localScale = Vector3.one;
-
-            if (i == 0)
-            {
-                Item_end = item;
-            }
-            else if (i == AchievementsSystem.achievementsContents.Length - 1)
-            {
-                Item_first = item;
-            }
 
             listItems[i] = item;
         }

@@ -343,9 +343,6 @@ public class UIPlaying : UIBase
 			if (tag.GetComponent<GUITexture> () != null) {
 				tag.GetComponent<GUITexture> ().enabled = false;
 			}
-			if (tag.GetComponent<GUITexture> () != null) {
-				tag.GetComponent<GUITexture> ().enabled = false;
-			}
 		}
 		newBest.enabled = false;
 	}
