@@ -282,9 +282,9 @@ public class UIPlaying : UIBase
 			if (btn == btnCarmeraMode) {
 				// The choice is saved as 1/0, and onResetRecord restores it at the start of the
 				// next run.
-				bool toPlayCnn = !uiCtrl.gameCtrl.carCtrl.currentCar.CameraCarIn.activeSelf;
-				GameData.saveCameramode (toPlayCnn ? 1 : 0);
-				uiCtrl.gameCtrl.carCtrl.currentCar.CameraCarIn.SetActive (toPlayCnn);
+				bool isCameraIn = !uiCtrl.gameCtrl.carCtrl.currentCar.CameraCarIn.activeSelf;
+				GameData.saveCameramode (isCameraIn ? 1 : 0);
+				uiCtrl.gameCtrl.carCtrl.currentCar.CameraCarIn.SetActive (isCameraIn);
 
 			}
 		}
@@ -335,13 +335,13 @@ public class UIPlaying : UIBase
 
 		//hide hint
 
-		GameObject tag = null;
+		GameObject child = null;
 
 		for (int i = 0; i < distanceHintObject.transform.childCount; i++) {
-			tag = distanceHintObject.transform.GetChild (i).gameObject;
+			child = distanceHintObject.transform.GetChild (i).gameObject;
 
-			if (tag.GetComponent<GUITexture> () != null) {
-				tag.GetComponent<GUITexture> ().enabled = false;
+			if (child.GetComponent<GUITexture> () != null) {
+				child.GetComponent<GUITexture> ().enabled = false;
 			}
 		}
 		newBest.enabled = false;
